@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Drains each active, non-empty pool by an amount that depends on how many staff are assigned.
+/// </summary>
+public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
+{
+    public float[] ConsumptionTable;
+
+    public string Label = string.Empty;
+    private IResourcePool generator;
+    public GameObject[] Resources;
+    public HumanResources HR;
+
+    public void Apply()
+    {
+        float Out = 0;
+
+        // Clamped to a valid index; with a 3-entry table, 5 assigned uses entry 2.
+        int assign = Mathf.Clamp(HR.Assigned, 0, ConsumptionTable.Length - 1);
+        if (Resources != null)
+        {
+
+            for (int i = 0; i < Resources.Length; i++)
+            {
+                // Each pool is looked up on every Apply; objects without an IResourcePool are
+                // skipped.
+                generator = Resources[i].GetComponent<IResourcePool>();
+                if (generator != null && generator.IsActive && !generator.IsEmpty && HR != null)
+                {
+                    Out = generator.Out(ConsumptionTable[assign]);
+
+                }
+            }
+        }
+    }
+
+}

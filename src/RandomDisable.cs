@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+public class RandomDisable : MonoBehaviour
+{
+    private void Start()
+    {
+        // Half the time the object is switched off when the scene starts.
+        base.gameObject.SetActive(UnityEngine.Random.value > 0.5f);
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+
+public class Recall : MonoBehaviour
+{
+    private TimerContext tc;
+
+    public GameObject MinuteCounter;
+
+    public float RecallTime = 5f;
+    
+    private bool active;
+
+    private float timer;
+
+    public GameObject RewardScreen;
+
+    private void Start()
+    {
+        this.tc = new TimerContext();
+        base.GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>().Context = this.tc;
+    }
+
+    /// <summary>
+    /// The countdown runs whenever the component is enabled; the active flag does not gate it.
+    /// </summary>
+    private void Update()
+    {
+        this.timer += Time.deltaTime;
+        // Ratio drives the bound progress display, e.g. 2.5 of 5 seconds gives 0.5.
+        this.tc.Ratio = this.timer / this.RecallTime;
+        // Once past RecallTime this block repeats every frame until the object is disabled or the
+        // scene changes.
+        if (this.timer > this.RecallTime)
+        {
+            InventoryScript.instance.showItemList = true;
+            if (MinuteCounter != null)
+            {
+                // Stores the minute counter's count as hours passed, read from its bound
+                // TimerContext.
+                PlayerPrefs.SetInt("HoursPassed", (MinuteCounter.GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>().Context as TimerContext).Count);
+            }
+            // Unequips the weapon and restores its slot outline colour before saving, so the saved
+            // profile has nothing equipped.
+            if (InventoryScript.instance.equipedWeap != null)
+            {
+                InventoryScript.instance.equipedWeap.transform.FindChild("Outline").GetComponent<UnityEngine.UI.Image>().color = InventoryScript.instance.equipedWeap.GetComponent<SlotObject>().outlineColor;
+                InventoryScript.instance.equipedWeap.GetComponent<SlotObject>().isEquiped = false;
+                InventoryScript.instance.equipedWeap = null;
+            }
+            Data.SavePlayerProfile(GlobalGameManager.PProfile);
+            // With XP gained the reward screen handles leaving; otherwise the scavenge save is
+            // dropped and play returns to the power generator.
+            if (RewardScreen != null && XP.Instance.HasGainedXP)
+            {
+                RewardScreen.SetActive(true);
+            }
+            else
+            {
+                Data.DeleteData("ScavangeSave");
+                if (ChestManager.instance != null)
+                {
+                    ChestManager.instance.GoToPowerGen();
+                }
+                else
+                {
+                    LoadingScreen.Instance.Load("powergen");
+                }
+            }
+        }
+    }
+
+    private void OnDisable()
+    {
+        this.active = false;
+    }
+
+    private void OnEnable()
+    {
+        this.active = true;
+        // Re-enabling restarts the countdown from zero.
+        this.timer = 0f;
+    }
+}
