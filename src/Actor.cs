@@ -3,8 +3,6 @@ using UnityEngine;
 using BehaviorDesigner;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tactical;
-using BehaviorDesigner.Runtime.Tasks.Tactical;
-using BehaviorDesigner.Runtime.Tasks.Movement;
 
 [RequireComponent(typeof(WeaponSocketHandler))]
 public class Actor : MonoBehaviour, IDamageable {

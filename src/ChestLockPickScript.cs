@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using VRTK;
 
 
 public class ChestLockPickScript : MonoBehaviour

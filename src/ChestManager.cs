@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using VRTK;
 using System.Collections.Generic;
 using DG.Tweening;
 

@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 using UnityEngine;
 using System.Collections.Generic;
-using VRTK;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using DG.Tweening;
 

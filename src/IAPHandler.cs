@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Unibill;
-using Unibill.Impl;
 
 public class IAPHandler : MonoBehaviour {
 

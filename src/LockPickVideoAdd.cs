@@ -1,5 +1,4 @@
 using UnityEngine;
-using DoozyUI;
 
 /// <summary>
 /// Forwards a reward click to the lock-pin script found in the scene.

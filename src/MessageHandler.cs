@@ -1,4 +1,5 @@
 using UnityEngine;
+using Slash.Unity.DataBind.Examples.InputFieldGetter;
 using Slash.Unity.DataBind.Core.Presentation;
 
 /// <summary>

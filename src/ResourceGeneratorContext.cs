@@ -1,5 +1,4 @@
 using Slash.Unity.DataBind.Core.Data;
-using Slash.Unity.DataBind.Core.Utils;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DoozyUI;
 using Slash.Unity.DataBind.Core.Presentation;
 
 /// <summary>

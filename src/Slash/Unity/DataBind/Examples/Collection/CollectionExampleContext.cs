@@ -3,7 +3,6 @@ namespace Slash.Unity.DataBind.Examples.Collection
     using System.Linq;
 
     using Slash.Unity.DataBind.Core.Data;
-    using Slash.Unity.DataBind.Foundation.Providers;
 
     /// <summary>
     ///   Example for using a collection to automatically create UI elements from it.

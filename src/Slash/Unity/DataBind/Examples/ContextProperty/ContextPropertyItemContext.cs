@@ -1,7 +1,6 @@
 using Slash.Unity.DataBind.Core.Data;
 using Slash.Unity.DataBind.Core.Presentation;
 using Slash.Unity.DataBind.Examples.ContextProperty;
-using Slash.Unity.DataBind.Foundation.Properties;
 using UnityEngine;
 
 namespace Slash.Unity.DataBind.Examples.ContextProperty {

@@ -68,6 +68,11 @@ namespace Slash.Unity.DataBind.Examples.InputFieldGetter
         ///   Text of the item.
         /// </summary>
         private readonly Property<string> textProperty = new Property<string>();
+
+        /// <summary>
+        ///   Icon shown next to the text.
+        /// </summary>
+        private readonly Property<Sprite> iconProperty = new Property<Sprite>();
         
         #endregion
 
@@ -83,6 +88,19 @@ namespace Slash.Unity.DataBind.Examples.InputFieldGetter
             set
             {
                 this.textProperty.Value = value;
+            }
+        }
+
+        public Sprite Icon
+        {
+            get
+            {
+                return this.iconProperty.Value;
+            }
+
+            set
+            {
+                this.iconProperty.Value = value;
             }
         }
 

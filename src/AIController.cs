@@ -1,0 +1,32 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime.Tactical;
+
+/// <summary>
+/// An enemy's state for its behaviour tree, and its attack agent: attacks through its Actor.
+/// </summary>
+public class AIController : MonoBehaviour, IAttackAgent {
+
+	public bool IsAlerted;
+
+	Actor actor;
+
+	void Awake () {
+		actor = GetComponent<Actor> ();
+	}
+
+	/// <summary>
+	/// A living actor with a weapon can attack.
+	/// </summary>
+	public bool CanAttack () {
+		return actor != null && actor.IsAlive () && actor.Weapon != null;
+	}
+
+	/// <summary>
+	/// Turns to the target on the ground plane and fires at it.
+	/// </summary>
+	public void Attack (Vector3 targetPosition) {
+		transform.LookAt (new Vector3 (targetPosition.x, transform.position.y, targetPosition.z));
+		actor.AutoAimAt = targetPosition;
+		actor.Shoot (targetPosition);
+	}
+}

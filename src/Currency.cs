@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of a daily reward: hard cash, soft cash or a weapon.
+/// </summary>
+public enum Currency {
+	Hard,
+	Soft,
+	Weapon
+}

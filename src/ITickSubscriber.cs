@@ -1,0 +1,6 @@
+/// <summary>
+/// Fired by TickSchedular every time its subscribed interval elapses.
+/// </summary>
+public interface ITickSubscriber {
+	void OnTick();
+}
