@@ -486,10 +486,10 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
     for (int i = 0; i < conditionLength; i++)
     {
       // Pairs each threshold with the next one, capped at the last. With indices {1,5,10}, level 7
-      // falls in [5,10) and picks model 1, and level 10 picks model 2.
+      // falls in [5,10) and picks model 1, and level 10 or more picks model 2.
       lower = Mathf.Clamp(i + 1, 0, conditionLength - 1);
 
-      if (Level >= UpgradeIndices[i] && Level < UpgradeIndices[lower])
+      if (Level >= UpgradeIndices[i] && (Level < UpgradeIndices[lower] || lower == i))
       {
         finalIndex = i;
         break;

@@ -18,7 +18,7 @@ public class InverseTimeStepModifier : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        ts = GetComponent<TimedActionSystem>();
+        OnValidate();
 	}
 
 

@@ -119,7 +119,7 @@ public class ResourcePool : MonoBehaviour, IResourcePool {
 
 		if (output > Content)
 		{
-			ret = output - Content;
+			ret = Content;
 			Content = 0;
 		}
 		else 
@@ -164,7 +164,7 @@ public class ResourcePool : MonoBehaviour, IResourcePool {
 			return false;
 		}
 
-		In (r.Out(RequiredResources));
+		In (r.Out(amount));
 		return true;
 	}
 

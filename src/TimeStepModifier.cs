@@ -22,7 +22,7 @@ public class TimeStepModifier : MonoBehaviour
 	
 
 	void Start () {
-		ts = GetComponent<TimedActionSystem> ();
+		OnValidate ();
 	}
 
 	void OnValidate()

@@ -34,6 +34,7 @@ public class TutorialCampHandler : MonoBehaviour {
 				helpPanel.gameObject.SetActive(false);
 			}
 			ShowFacilityUI.OnFacilityClick-=OnFacilityClick;
+			TutorialNextOnClick.OnNext-=Next;
 			XP.Instance.AddExp(50,"xp",null,"white");		
 		}
 	}

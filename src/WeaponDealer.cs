@@ -270,6 +270,7 @@ public class WeaponDealer : MonoBehaviour
 			}
 
 			dropDownMenu.transform.SetParent (activeItemMenu.transform);
+			activeItemMenu.SetActive (false);
 			dropDownMenu.GetComponent<DropDownMenu> ().CancelSell ();
 			CheckNewContent ();
 		}
@@ -425,8 +426,10 @@ public class WeaponDealer : MonoBehaviour
 				// at the new height, so no item is lost.
 				for (int i = 0; i < InventoryScript.instance.inventoryItems.Count; i++) {
 
-					InventoryScript.instance.inventoryItems [i].transform.SetParent (mainChest.transform);
+					InventoryScript.instance.inventoryItems [i].GetComponent<SlotObject> ().slots.Clear ();
+					InventoryScript.instance.BackToChest (InventoryScript.instance.inventoryItems [i], false);
 				}
+				InventoryScript.instance.inventoryItems.Clear ();
 
 				InventoryScript.instance.chestScript.SetChildren ();
 
@@ -463,8 +466,10 @@ public class WeaponDealer : MonoBehaviour
 
 				for (int i = 0; i < InventoryScript.instance.inventoryItems.Count; i++) {
 
-					InventoryScript.instance.inventoryItems [i].transform.SetParent (mainChest.transform);
+					InventoryScript.instance.inventoryItems [i].GetComponent<SlotObject> ().slots.Clear ();
+					InventoryScript.instance.BackToChest (InventoryScript.instance.inventoryItems [i], false);
 				}
+				InventoryScript.instance.inventoryItems.Clear ();
 
 				InventoryScript.instance.chestScript.SetChildren ();
 
@@ -499,17 +504,13 @@ public class WeaponDealer : MonoBehaviour
 	
 	}
 
-	/// <summary>
-	/// itemClass is set before the transition guard, so it changes even when the call is ignored.
-	/// </summary>
 	public void ShowWeaponUpgradeScreen (int index)
 	{
-		itemClass = index;
-
 		if (inTransition)
 			return;
 
 		inTransition = true;
+		itemClass = index;
 
 		curCatagorie = weaponCategories [index];
 
@@ -581,12 +582,11 @@ public class WeaponDealer : MonoBehaviour
 		curWeapon = curCatagorie.WeaponsInCategory [index];
 		MainSelectionCamera.transform.position = curWeapon.MenuModel.MainSelectionCameraPosition.position;
 
-		WeaponSlots [index].SetSelected ();
-
 		if (curSlot != null) {
 			curSlot.SetDeselected ();
 		}
 		curSlot = WeaponSlots [index];
+		WeaponSlots [index].SetSelected ();
 
 		ProjectileWeapon weaponStats = WeaponManager.instance.GetWeaponStats (itemClass, curWeapon.weaponID);
 		float power = weaponStats.Damage;
@@ -703,6 +703,7 @@ public class WeaponDealer : MonoBehaviour
 				}
 
 				dropDownMenu.transform.SetParent (activeItemMenu.transform);
+				activeItemMenu.SetActive (false);
 				fromScreen = buyScreen;
 
 				FadeManager.instance.DoFade (chestScreen.GetComponent<CanvasGroup> (), buyScreen.GetComponent<CanvasGroup> ());

@@ -21,14 +21,14 @@ public class XP : MonoBehaviour
         // currentLevel is treated as 1-based here; a level of 0 would index -1 and throw.
         int m_nextLevelToConcernXPValue = expTargets [currentLevel - 1];
 
-        // Only one level is granted per call, and XP must exceed the target, not equal it. With
+        // Each target passed grants a level, and XP must exceed the target, not equal it. With
         // 200 XP at level 1, 200 - 122 = 78 XP carries into level 2.
         if (currentXP > m_nextLevelToConcernXPValue) 
 		{
 			currentXP -= m_nextLevelToConcernXPValue;
 			currentLevel++;
 
-			return currentLevel;
+			return GetCurrentLevel ();
 		}
 
 		return currentLevel;
@@ -73,9 +73,9 @@ public class XP : MonoBehaviour
 
 		currentXP += xp;
 		HasGainedXP = true;
-		GlobalGameManager.PData.XP = currentXP;
 
 		GetPercentInToLevel ();
+		GlobalGameManager.PData.XP = currentXP;
 
 		if (GetCurrentLevel () == oldLevel) 
 		{
@@ -84,7 +84,7 @@ public class XP : MonoBehaviour
 		} else 
 		{
 			GlobalGameManager.PData.Level = currentLevel;
-			stats.Level++;
+			stats.Level = currentLevel;
 		}
 		Data.SaveProgress (GlobalGameManager.PData);
 

@@ -165,7 +165,11 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				foreach (Transform child in go.transform) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+				// As in Unity, every component gets OnDisable, then OnDestroy, while its siblings are still alive.
+				Component[] parts = go.components.ToArray();
+				foreach (Component c in parts) if (c.awoken && c is Behaviour b && b.enabled && go.activeInHierarchy) Call(c, "OnDisable", null);
+				foreach (Component c in parts) if (c.awoken) Call(c, "OnDestroy", null);
+				foreach (Component c in parts) c.destroyed = true;
 				go.destroyed = true;
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				objects.Remove(go);
@@ -197,7 +201,10 @@ namespace UnityEngine
 		{
 			co.steppedFrame = Time.frameCount;
 			co.waitCo = null; co.resumeAt = 0; co.endOfFrame = false;
-			if (!co.routine.MoveNext()) { co.done = true; coroutines.Remove(co); return; }
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { Exceptions.Add(e); Debug.LogError(e); more = false; }
+			if (!more) { co.done = true; coroutines.Remove(co); return; }
 			object y = co.routine.Current;
 			if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 			else if (y is Coroutine c) co.waitCo = c;
