@@ -171,7 +171,7 @@ public class Actor : MonoBehaviour, IDamageable {
 
 	public void Reload()
 	{
-		
+		if(Weapon is ProjectileWeapon) ((ProjectileWeapon)Weapon).Reload();
 	}
 
 	protected void Dead()

@@ -22,7 +22,7 @@ public class ChestLockPickScript : MonoBehaviour
     public Text displayDif;
     public Text triesLeft;
     
-    private GameObject newSystem;
+    private static GameObject newSystem;
 
     public string[] lockPickDifficultyString;
     public int difInt;
@@ -60,7 +60,13 @@ public class ChestLockPickScript : MonoBehaviour
         // A chest whose lock was already won never reopens the lock-pick panel.
         if (!hasWon)
         {
+            // One lock-pick system at a time: its scripts find their state by tag, and the copy's own
+            // state and pins are the ones the values below are handed to.
+            if (newSystem != null) { newSystem.SetActive(false); Destroy(newSystem); }
             newSystem = Instantiate(lockPickSystem) as GameObject;
+            vMan = newSystem.GetComponentInChildren<VariableManager>();
+            lMan = newSystem.GetComponentInChildren<LockManagerScript>();
+            difficultyMan = newSystem.GetComponentInChildren<DifficultyManagerScript>();
 
             lockPins.Clear();
             lockPins.AddRange(lMan.Pins);

@@ -88,7 +88,7 @@ public class ChestScript : MonoBehaviour {
 
     public void ShopChestToMain()
     {
-        if (chestSort == ChestSort.ShopChest && shopChest != null)
+        if (shopChest != null && shopChest.GetComponent<ChestScript>().chestSort == ChestSort.ShopChest)
         {
 
             // The count is read before the loop, and items are appended at index i. This assumes

@@ -451,8 +451,10 @@ public class DropDownMenu : MonoBehaviour, IClickSlot {
 		}
 		shopSellPanel.GetComponent<ShopSellHolder>().sellItems.Clear();
 		shopSellPanel.GetComponent<ShopSellHolder>().sellTexts.Clear();
-		// The total is reset only after it has been credited.
+		// The total and the row counters are reset only after the total has been credited.
+		nextItem=0;
 		totalSellPrice=0;
+		textPanelSize=0;
 		shopSellPanel.GetComponent<ShopSellHolder>().totalWorth.text=totalSellPrice.ToString();
 		WeaponDealer.instance.audioPlayer.PlayOneShot(WeaponDealer.instance.buySound,1);
 		Data.SavePlayerProfile (GlobalGameManager.PProfile);

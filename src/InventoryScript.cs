@@ -724,6 +724,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         thisItem.GetComponent<SlotObject>().isMoved = false;
         chestScript.chestObjects.Remove(thisItem);
         chestScript.chestObjects.Add(thisItem);
+        inventoryItems.Remove(thisItem);
         thisItem.GetComponent<SlotObject>().outLine.SetActive(true);
         thisItem.GetComponent<SlotObject>().lastSlotsIndex.Clear();
         if (setPos)

@@ -30,6 +30,8 @@ public class LockManagerScript : MonoBehaviour
 		{
 			soundSnap.GetComponent<AudioSource>().Play();
 			Vman.lockpickDamage = 0;
+			// A broken pick spends one of the chest's tries.
+			chestLock.GetComponent<ChestScript>().timesTried++;
 		}
 	}
 

@@ -6,11 +6,12 @@ using UnityEngine;
 public class LockPinScript : MonoBehaviour {
 
 	/// <summary>
-	/// After a rewarded video: the used chest's lock counts as won and the lock-pick panel closes.
+	/// After a rewarded video: the used chest's lock counts as won and the lock-pick panel and system close.
 	/// </summary>
 	public void VideoRewardOpen () {
 		GameObject chest = InventoryScript.instance.usedChest;
 		chest.GetComponent<ChestLockPickScript> ().hasWon = true;
 		InventoryScript.instance.lockPickPanel.SetActive (false);
+		Destroy (transform.root.gameObject);
 	}
 }

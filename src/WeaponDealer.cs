@@ -424,12 +424,11 @@ public class WeaponDealer : MonoBehaviour
 
 				// Inventory items move into the chest before the slots are destroyed and rebuilt
 				// at the new height, so no item is lost.
-				for (int i = 0; i < InventoryScript.instance.inventoryItems.Count; i++) {
+				for (int i = InventoryScript.instance.inventoryItems.Count - 1; i >= 0; i--) {
 
 					InventoryScript.instance.inventoryItems [i].GetComponent<SlotObject> ().slots.Clear ();
 					InventoryScript.instance.BackToChest (InventoryScript.instance.inventoryItems [i], false);
 				}
-				InventoryScript.instance.inventoryItems.Clear ();
 
 				InventoryScript.instance.chestScript.SetChildren ();
 
@@ -464,12 +463,11 @@ public class WeaponDealer : MonoBehaviour
 		} else if (inventoryUpgradeScript.upgradeBought == 1) {
 			if (progressStats.SoftCash >= inventoryUpgradeScript.price) {
 
-				for (int i = 0; i < InventoryScript.instance.inventoryItems.Count; i++) {
+				for (int i = InventoryScript.instance.inventoryItems.Count - 1; i >= 0; i--) {
 
 					InventoryScript.instance.inventoryItems [i].GetComponent<SlotObject> ().slots.Clear ();
 					InventoryScript.instance.BackToChest (InventoryScript.instance.inventoryItems [i], false);
 				}
-				InventoryScript.instance.inventoryItems.Clear ();
 
 				InventoryScript.instance.chestScript.SetChildren ();
 

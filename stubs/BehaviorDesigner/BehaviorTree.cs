@@ -15,9 +15,9 @@ namespace BehaviorDesigner.Runtime
 		/// <summary>Running during a pass, then Success (all tasks succeeded) or Failure (one failed).</summary>
 		public TaskStatus ExecutionStatus { get; private set; }
 
-		readonly HashSet<Task> awoken = new HashSet<Task>();
+		readonly HashSet<Task> awakeTasks = new HashSet<Task>();
 		int current;
-		bool started;
+		bool taskStarted;
 
 		/// <summary>Every task gets OnAwake once, before the first frame runs; a task added later gets it when first reached.</summary>
 		void Start()
@@ -37,10 +37,10 @@ namespace BehaviorDesigner.Runtime
 			{
 				Task task = Tasks[current];
 				Awaken(task);
-				if (!started) { started = true; task.OnStart(); }
+				if (!taskStarted) { taskStarted = true; task.OnStart(); }
 				TaskStatus status = task.OnUpdate();
 				if (status == TaskStatus.Running) return;
-				started = false;
+				taskStarted = false;
 				if (status == TaskStatus.Failure) { current = 0; ExecutionStatus = TaskStatus.Failure; return; }
 				current++;
 			}
@@ -50,7 +50,7 @@ namespace BehaviorDesigner.Runtime
 
 		void Awaken(Task task)
 		{
-			if (!awoken.Add(task)) return;
+			if (!awakeTasks.Add(task)) return;
 			task.Bind(this);
 			// Behavior Designer gives every shared-variable field a value of its own before the task runs.
 			foreach (FieldInfo f in task.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

@@ -1,0 +1,112 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+using static Game.Tests.Raid;
+
+namespace Game.Tests
+{
+	public class RaidCombatTests
+	{
+		/// <summary>An enemy as a raid level holds one: actor at 30 of 100 health, AI controller, default weapon, behaviour tree.</summary>
+		static Actor Enemy(float x, float z, params Task[] tasks)
+		{
+			GameObject e = Scene.Object("Enemy");
+			e.SetActive(false);
+			e.transform.position = new Vector3(x, 0, z);
+			Actor a = e.AddComponent<Actor>();
+			a.Animator = e.AddComponent<Animator>();
+			a.MaxHealth = 100;
+			a.CurrentHealth = 30;
+			a.HealthRegen = 5;
+			e.AddComponent<AIController>();
+			e.AddComponent<DefaultEquip>();
+			e.AddComponent<BehaviorTree>().Tasks.AddRange(tasks);
+			e.SetActive(true);
+			return a;
+		}
+
+		[Fact]
+		public void I9_BehaviourTreeTasksAnswerFromTheActorAndShootThePlayer()
+		{
+			Start("CityHood");
+			Assert.Same(Player, GlobalVariables.Instance.GetVariable("Player").GetValue());
+			Actor shooter = Enemy(0, 10, new ActorIsAlive(), new SetAlertState(), new ActorIsAllerted(), new ShootAction { TargetTag = "Player" });
+			Actor healer = Enemy(20, 0, new HealthCondition { MinHealth = 40, MaxHealth = 60 }, new HealthRegenAction());
+			Actor idle = Enemy(-20, 0, new ReloadAction(), new SetAlertState());
+			Engine.Run(0.3f, 0.02f);
+			Assert.Equal(0, shooter.Animator.GetInteger("WeaponType"));
+			Assert.True(shooter.GetComponent<AIController>().IsAlerted);
+			Assert.False(idle.GetComponent<AIController>().IsAlerted);
+			Assert.Equal(80, Hero.CurrentHealth);
+			shooter.Damage(100);
+			Engine.Run(1.5f, 0.02f);
+			Assert.Equal(80, Hero.CurrentHealth);
+			Assert.Equal(100, healer.CurrentHealth);
+		}
+
+		[Fact]
+		public void I9_PlayerShootsAimsCrouchesAndTriggersFire()
+		{
+			ToRaid();
+			Actor target = Enemy(0, 10);
+			ProjectileWeapon rifle = Hero.WeaponOBJ.GetComponent<ProjectileWeapon>();
+			Engine.Run(0.3f, 0.02f);
+			Gui.Shoot();
+			Assert.Equal(20, target.CurrentHealth);
+			Player.transform.LookAt(new Vector3(10, 0, 0));
+			Engine.Run(0.3f, 0.02f);
+			Gui.Shoot();
+			Assert.Equal(20, target.CurrentHealth);
+			Hero.AutoAim = true;
+			Hero.AutoAimAt = target.transform.position;
+			Engine.Run(0.3f, 0.02f);
+			Gui.Shoot();
+			Assert.Equal(10, target.CurrentHealth);
+			Hero.ContinuesShooting = true;
+			Gui.Shoot();
+			Engine.Run(0.3f, 0.02f);
+			Gui.StopShoot();
+			Assert.False(target.IsAlive());
+			int rounds = rifle.Rounds;
+			Engine.Run(0.5f, 0.02f);
+			Assert.Equal(rounds, rifle.Rounds);
+
+			Gui.Crouch();
+			Assert.True(Hero.Animator.GetBool("Crouch") && !Hero.canMove);
+			Gui.Crouch();
+			Assert.True(!Hero.Animator.GetBool("Crouch") && Hero.canMove);
+			Player.AddComponent<GodmodeHealth>();
+			Engine.Step(0.02f);
+			Hero.Damage(40);
+			Assert.Equal(100, Hero.CurrentHealth);
+
+			CollisionTriggerEvent trigger = Scene.Object("Trigger").AddComponent<CollisionTriggerEvent>();
+			trigger.OnEnter = new UnityEvent();
+			trigger.OnExit = new UnityEvent();
+			int fired = 0;
+			trigger.OnEnter.AddListener(() => fired++);
+			trigger.OnExit.AddListener(() => fired += 10);
+			trigger.SendMessage("OnTriggerEnter", Player.AddComponent<Collider>());
+			trigger.SendMessage("OnTriggerEnter", target.gameObject.AddComponent<Collider>());
+			trigger.SendMessage("OnTriggerExit", Player.GetComponent<Collider>());
+			Assert.Equal(11, fired);
+		}
+
+		[Fact]
+		public void AnActorDiesOnce()
+		{
+			Start("CityHood");
+			int hits = 0;
+			Hero.OnHit += () => hits++;
+			Hero.Damage(120);
+			Assert.True(Hero.Animator.GetBool("Death"));
+			Assert.False(Hero.canMove || Hero.canDie || Hero.IsAlive());
+			Hero.Animator.SetBool("Death", false);
+			Hero.Damage(10);
+			Assert.False(Hero.Animator.GetBool("Death"));
+			Assert.Equal(2, hits);
+		}
+	}
+}

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Raid;
+
+namespace Game.Tests
+{
+	public class RaidReturnTests
+	{
+		[Fact]
+		public void I10_RecallCountsDownUnequipsSavesAndGoesHome()
+		{
+			ToRaid();
+			GameObject rifle = Carried("Rifle");
+			Recaller.SetActive(true);
+			Engine.Run(4.8f, 0.02f);
+			Assert.NotEqual("powergen", Application.loadedLevelName);
+			Engine.Run(0.4f, 0.02f);
+			Assert.Equal("powergen", Application.loadedLevelName);
+			Assert.Equal(5, PlayerPrefs.GetInt("HoursPassed"));
+			Assert.False(rifle.GetComponent<SlotObject>().isEquiped);
+			Assert.Null(Inv.equipedWeap);
+			Assert.Null(Data.LoadObject<ScavangeSave>("ScavangeSave"));
+		}
+
+		[Fact]
+		public void I10_BackToCampSetsThePenaltyAndDeathDropsTheCarriedItems()
+		{
+			ToRaid();
+			List<GameObject> carried = new List<GameObject>(Inv.inventoryItems);
+			BackToCamp back = Scene.Object("Back").AddComponent<BackToCamp>();
+			back.PlayerDead();
+			back.GoToCamp(6);
+			Assert.Empty(Inv.inventoryItems);
+			Assert.True(Inv.firstOpen);
+			Engine.Run(0.2f, 0.02f);
+			Assert.Equal("powergen", Application.loadedLevelName);
+			Assert.Equal(6, PlayerPrefs.GetInt("HoursPassed"));
+			Assert.All(carried, i => Assert.True(i == null));
+		}
+
+		[Fact]
+		public void I11_RewardScreenTotalsPaysDoublesAfterTheVideoAndAwardsHR()
+		{
+			ToRaid();
+			StatsManager.Instance.KillCount = 3;
+			StatsManager.Instance.BoxesOpened = 2;
+			StatsManager.Instance.ItemsFound = 5;
+			GlobalGameManager.PData.HRProgress = 70;
+			XP.Instance.AddExp(1);
+			Recaller.SetActive(true);
+			Engine.Run(5.2f, 0.02f);
+			RewardScreen r = Reward.GetComponent<RewardScreen>();
+			Assert.True(Reward.activeSelf);
+			Assert.Equal("50", r.TotalXP.text);
+			Assert.Equal("-", r.LevelClearedXP.text);
+			Assert.Equal(575, GlobalGameManager.PProfile.Cash);
+			r.StartVideoAdd();
+			Assert.Equal("100", r.TotalXP.text);
+			Assert.Equal("150", r.SoftCurrencyBonus.text);
+			Assert.Equal(650, GlobalGameManager.PProfile.Cash);
+			r.ShowHRBar();
+			Assert.Equal("CAMP", r.NextText.text);
+			Assert.False(r.NextButton.activeSelf);
+			Engine.Run(4f, 0.02f);
+			Assert.True(r.NextButton.activeSelf);
+			Assert.Equal(20, Data.LoadProgress().HRProgress);
+			Assert.Equal(1, PlayerPrefs.GetInt("NewHRCount"));
+			r.ShowHRBar();
+			Engine.Run(0.2f, 0.02f);
+			Assert.Equal("powergen", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void RewardPointsAwardOneHRPer100KeepingTheRemainder()
+		{
+			Start("CityHood");
+			Reward.SetActive(true);
+			Engine.Step(0.02f);
+			RewardScreen r = Reward.GetComponent<RewardScreen>();
+			foreach (int[] c in new[] { new[] { 70, 520, 3, 30 }, new[] { 10, 80, 0, 50 }, new[] { 0, 200, 1, 0 } })
+			{
+				GlobalGameManager.PData.HRProgress = c[0];
+				StatsManager.Instance.TotalExperience = c[1];
+				r.VisualizeHRbar();
+				Engine.Run(10f, 0.05f);
+				Assert.Equal(c[3], GlobalGameManager.PData.HRProgress);
+				Assert.Equal(c[2], PlayerPrefs.GetInt("NewHRCount"));
+			}
+			Assert.Equal(4, GameObject.FindWithTag("GameManager").GetComponent<ProgressStats>().HumanResources);
+		}
+		[Fact]
+		public void I12_BackAtCampNewItemsAreListedStockedAndThePanelCloses()
+		{
+			ToRaid();
+			Gui.usedChest = Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>());
+			Gui.Loot();
+			Gui.VideoAdOpenChest();
+			GameObject food = Inv.chestScript.chestObjects.Find(o => o.name == "Food(Clone)");
+			Drag(food, 0, 1);
+			Scene.Object("Back").AddComponent<BackToCamp>().GoToCamp(3);
+			Engine.Run(0.2f, 0.02f);
+			NewItemsScript items = Inv.newItemItemPanel.GetComponent<NewItemsScript>();
+			Assert.True(Inv.newItemItemPanel.activeSelf);
+			Assert.Equal(new[] { food }, items.newItems);
+			Assert.Same(items.itemPanel.transform, food.transform.parent);
+			Assert.Same(Inv.objectChestScreen.transform, InChest("Pistol").transform.parent);
+			Assert.Empty(Inv.inventoryItems);
+			items.BackToChest();
+			Engine.Run(0.5f, 0.02f);
+			Assert.True(food == null);
+			Assert.Equal(11, Data.LoadProgress().Food);
+			MainCampSave save = Data.LoadObject<MainCampSave>("WeaponsInChest");
+			Assert.Equal(Inv.objectChestScreen.transform.childCount, save.weaponClass.Count);
+			for (int i = 0; i < save.itemID.Count; i++) Assert.False(save.weaponClass[i] == 4 && save.itemID[i] == 2);
+			Assert.False(Root.activeSelf);
+			Assert.True(Dealer.WaitTimer.OverLay.activeSelf);
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+}
