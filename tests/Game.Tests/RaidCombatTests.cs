@@ -72,6 +72,10 @@ namespace Game.Tests
 			int rounds = rifle.Rounds;
 			Engine.Run(0.5f, 0.02f);
 			Assert.Equal(rounds, rifle.Rounds);
+			Assert.True(rounds < rifle.ClipSize);
+			Gui.Reload();
+			Engine.Run(rifle.ReloadSpeed + 0.1f, 0.02f);
+			Assert.Equal(rifle.ClipSize, rifle.Rounds);
 
 			Gui.Crouch();
 			Assert.True(Hero.Animator.GetBool("Crouch") && !Hero.canMove);
