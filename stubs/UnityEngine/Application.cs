@@ -17,7 +17,5 @@ namespace UnityEngine
 			Debug.Log("OpenURL " + url);
 			OpenedURLs.Add(url);
 		}
-
-		public static void Quit() { Engine.Quit(); }
 	}
 }

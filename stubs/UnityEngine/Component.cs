@@ -15,10 +15,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 

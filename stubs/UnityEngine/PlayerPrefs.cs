@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void Save() { }
 		public static void DeleteAll() { values.Clear(); }
 	}
 }

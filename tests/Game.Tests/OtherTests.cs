@@ -29,7 +29,7 @@ namespace Game.Tests
 			return c;
 		}
 
-		static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual); }
+		static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual); }
 
 		[Fact]
 		public void FadeManagerFadesOneScreenOutAndTheNextInThenClearsTheTransition()
