@@ -3,15 +3,25 @@ using BehaviorDesigner.Runtime.Tactical;
 
 /// <summary>
 /// An enemy's state for its behaviour tree, and its attack agent: attacks through its Actor.
+/// Counts its actor's death once, as a kill with its XP.
 /// </summary>
 public class AIController : MonoBehaviour, IAttackAgent {
 
 	public bool IsAlerted;
 
 	Actor actor;
+	bool counted;
 
 	void Awake () {
 		actor = GetComponent<Actor> ();
+	}
+
+	void Update () {
+		if (!counted && !actor.IsAlive ()) {
+			counted = true;
+			StatsManager.Instance.KillCount++;
+			XP.Instance.AddExp (StatsManager.Instance.XPKill);
+		}
 	}
 
 	/// <summary>

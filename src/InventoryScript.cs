@@ -767,6 +767,14 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         if (!inventoryItems.Contains(thisItem))
         {
             inventoryItems.Add(thisItem);
+            // An item found in the raid counts, with its XP, the first time it is carried.
+            SlotObject slot = thisItem.GetComponent<SlotObject>();
+            if (slot.newItem && !slot.isFound)
+            {
+                slot.isFound = true;
+                StatsManager.Instance.ItemsFound++;
+                XP.Instance.AddExp(StatsManager.Instance.XPItem);
+            }
         }
     }
 

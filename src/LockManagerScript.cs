@@ -30,8 +30,10 @@ public class LockManagerScript : MonoBehaviour
 		{
 			soundSnap.GetComponent<AudioSource>().Play();
 			Vman.lockpickDamage = 0;
-			// A broken pick spends one of the chest's tries.
+			// A broken pick ends the attempt: it spends one of the chest's tries and closes the lock-pick panel and system.
 			chestLock.GetComponent<ChestScript>().timesTried++;
+			InventoryScript.instance.lockPickPanel.SetActive(false);
+			Destroy(transform.root.gameObject);
 		}
 	}
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's controls, on the object tagged Player: forwards shooting to its Actor and shows
-/// its health.
+/// The player's controls, on the object tagged Player: forwards shooting to its Actor, shows
+/// its health, hands a chest in reach to the gui and shows GameOver when the actor dies.
 /// </summary>
 public class PlayerController : MonoBehaviour {
 
@@ -23,6 +23,8 @@ public class PlayerController : MonoBehaviour {
 		get { return ProgressStats.pc.HrProgress * 100f; }
 	}
 
+	bool dead;
+
 	void Awake () {
 		if (actor == null) {
 			actor = GetComponent<Actor> ();
@@ -30,6 +32,30 @@ public class PlayerController : MonoBehaviour {
 		if (AudioPlayer == null) {
 			AudioPlayer = GetComponent<AudioSource> ();
 		}
+	}
+
+	void Update () {
+		if (!dead && !actor.IsAlive ()) {
+			dead = true;
+			gui.GameOver.SetActive (true);
+		}
+	}
+
+	void OnTriggerEnter (Collider other) {
+		if (IsChest (other)) {
+			gui.usedChest = other.gameObject;
+			gui.ShowLootContext ();
+		}
+	}
+
+	void OnTriggerExit (Collider other) {
+		if (IsChest (other)) {
+			gui.HideLootContext ();
+		}
+	}
+
+	static bool IsChest (Collider other) {
+		return other.GetComponent<ChestScript> () != null || other.GetComponent<TutorialChestScript> () != null;
 	}
 
 	public void Shoot () {

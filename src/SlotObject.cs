@@ -37,6 +37,10 @@ public class SlotObject : MonoBehaviour, IPointerClickHandler, IDragHandler, IEn
     public GameObject outLine;
     ProgressStats progress;
     public bool newItem = false;
+    /// <summary>
+    /// Set once a new item has been counted as found in the raid.
+    /// </summary>
+    public bool isFound;
 
     public Text infoText;
     public Actor playerActor;

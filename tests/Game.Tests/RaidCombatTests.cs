@@ -9,24 +9,6 @@ namespace Game.Tests
 {
 	public class RaidCombatTests
 	{
-		/// <summary>An enemy as a raid level holds one: actor at 30 of 100 health, AI controller, default weapon, behaviour tree.</summary>
-		static Actor Enemy(float x, float z, params Task[] tasks)
-		{
-			GameObject e = Scene.Object("Enemy");
-			e.SetActive(false);
-			e.transform.position = new Vector3(x, 0, z);
-			Actor a = e.AddComponent<Actor>();
-			a.Animator = e.AddComponent<Animator>();
-			a.MaxHealth = 100;
-			a.CurrentHealth = 30;
-			a.HealthRegen = 5;
-			e.AddComponent<AIController>();
-			e.AddComponent<DefaultEquip>();
-			e.AddComponent<BehaviorTree>().Tasks.AddRange(tasks);
-			e.SetActive(true);
-			return a;
-		}
-
 		[Fact]
 		public void I9_BehaviourTreeTasksAnswerFromTheActorAndShootThePlayer()
 		{

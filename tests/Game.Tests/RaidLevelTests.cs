@@ -77,7 +77,8 @@ namespace Game.Tests
 			int opened = 0;
 			System.Action count = () => opened++;
 			PlayerGUI.ChestOpened += count;
-			Gui.usedChest = full;
+			Reach(full);
+			Assert.True(Gui.LootButton.gameObject.activeSelf);
 			Gui.Loot();
 			Assert.True(Root.activeSelf);
 			Assert.Same(Inv.objectChestScreen.transform, food.transform.parent);
@@ -90,12 +91,14 @@ namespace Game.Tests
 			Assert.Same(full.transform, food.transform.parent);
 			Assert.Contains(food, Items(full));
 
-			Gui.usedChest = empty;
+			Reach(empty);
 			Gui.Loot();
 			Engine.Run(1.1f, 0.02f);
 			Assert.Same(Chests.emptyChestSound, Chests.audioPlayer.Played[2]);
-			Gui.usedChest = locked;
+			Reach(locked);
 			Gui.Loot();
+			Player.SendMessage("OnTriggerExit", locked.GetComponent<Collider>());
+			Assert.False(Gui.LootButton.gameObject.activeSelf);
 			PlayerGUI.ChestOpened -= count;
 			Assert.Equal(3, opened);
 			Assert.True(Inv.lockPickPanel.activeSelf);
@@ -109,11 +112,12 @@ namespace Game.Tests
 			Start("Tutorial_Level");
 			GameObject chest = Scene.Object("TutorialChest");
 			chest.AddComponent<MeshFilter>();
+			chest.AddComponent<Collider>();
 			chest.AddComponent<ChestScript>();
 			chest.AddComponent<ChestLockPickScript>().hasWon = true;
 			GameObject herb = Object.Instantiate(Herb);
 			chest.AddComponent<TutorialChestScript>().chestObjects.Add(herb);
-			Gui.usedChest = chest;
+			Reach(chest);
 			Gui.Loot();
 			Gui.Loot();
 			Assert.Same(Inv.objectChestScreen.transform, herb.transform.parent);
@@ -131,7 +135,7 @@ namespace Game.Tests
 
 		static GameObject OpenLock(GameObject chest)
 		{
-			Gui.usedChest = chest;
+			Reach(chest);
 			Gui.Loot();
 			Engine.Step(0.02f);
 			return GameObject.FindGameObjectWithTag("VariableManager");
@@ -142,46 +146,96 @@ namespace Game.Tests
 			return system.GetComponent<LockManagerScript>().Pins.ConvertAll(p => p.tag).ToArray();
 		}
 
+		/// <summary>The lock's pins in its picking order: the good ones first, then the bad ones from the highest down to BadPin1, the last.</summary>
+		static List<GameObject> PickingOrder(GameObject system)
+		{
+			List<GameObject> pins = system.GetComponent<LockManagerScript>().Pins;
+			List<GameObject> order = pins.FindAll(p => p.tag == "GoodPin");
+			for (int b = 5; b >= 1; b--) order.AddRange(pins.FindAll(p => p.tag == "BadPin" + b));
+			return order;
+		}
+
+		static void Push(GameObject system, params GameObject[] pins)
+		{
+			foreach (GameObject pin in pins) system.transform.Find("MainCollider").gameObject.SendMessage("OnTriggerEnter2D", pin.GetComponent<Collider2D>());
+		}
+
 		[Fact]
-		public void I8_LockPickSetsPinsCountsBrokenPicksAndOpensAfterAVideo()
+		public void I8_PinsInOrderWinTheLockABrokenPickEndsTheAttemptAndAFinishedVideoOpensIt()
+		{
+			Start("FarmHouse");
+			GameObject chest = FindChest(true, 2);
+			List<GameObject> loot = new List<GameObject>(Items(chest));
+			GameObject system = OpenLock(chest);
+			Assert.Equal("Pioneer", Inv.diffText.text);
+			Assert.Equal("3", Inv.triesLeft.text);
+			string[] tags = Tags(system);
+			Assert.Equal(3, System.Array.FindAll(tags, t => t.StartsWith("BadPin")).Length);
+			Assert.Equal(Color.red, system.GetComponent<LockManagerScript>().Pins.Find(p => p.tag == "BadPin1").GetComponent<SpriteRenderer>().color);
+			AudioSource snap = system.transform.Find("Snap").GetComponent<AudioSource>();
+			Snap(system);
+			Assert.Single(snap.Played);
+			Assert.Equal(1, chest.GetComponent<ChestScript>().timesTried);
+			Assert.True(system == null);
+			Assert.False(Inv.lockPickPanel.activeSelf);
+
+			system = OpenLock(chest);
+			Assert.Equal("2", Inv.triesLeft.text);
+			Assert.Equal(tags, Tags(system));
+			Push(system, PickingOrder(system).ToArray());
+			Engine.Run(0.4f, 0.02f);
+			Assert.True(chest.GetComponent<ChestLockPickScript>().hasWon);
+			Assert.True(system == null);
+			Assert.False(Inv.lockPickPanel.activeSelf);
+			Assert.Same(Gui.openChestPref.GetComponent<MeshFilter>().sharedMesh, chest.GetComponent<MeshFilter>().mesh);
+			Assert.All(loot, i => Assert.Same(Inv.objectChestScreen.transform, i.transform.parent));
+
+			GameObject other = FindChest(true, 3);
+			system = OpenLock(other);
+			UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Skipped;
+			Inv.NewLockSystem.OnClick();
+			Engine.Step(0.02f);
+			Assert.False(other.GetComponent<ChestLockPickScript>().hasWon);
+			Assert.True(Inv.lockPickPanel.activeSelf && system != null);
+			UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Finished;
+			Inv.NewLockSystem.OnClick();
+			Engine.Run(0.4f, 0.02f);
+			Assert.True(other.GetComponent<ChestLockPickScript>().hasWon);
+			Assert.True(system == null);
+			Assert.Same(Gui.openChestPref.GetComponent<MeshFilter>().sharedMesh, other.GetComponent<MeshFilter>().mesh);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void AWrongPinDropsTheSetPinsAndDamagesThePick()
 		{
 			Start("FarmHouse");
 			GameObject chest = FindChest(true, 2);
 			GameObject system = OpenLock(chest);
-			Assert.Equal("Pioneer", Inv.diffText.text);
-			Assert.Equal("3", Inv.triesLeft.text);
-			Assert.Equal(3, System.Array.FindAll(Tags(system), t => t.StartsWith("BadPin")).Length);
-			Assert.Equal(Color.red, system.GetComponent<LockManagerScript>().Pins.Find(p => p.tag == "BadPin1").GetComponent<SpriteRenderer>().color);
+			List<GameObject> order = PickingOrder(system);
+			Push(system, order[0], order[1], order[2], order[4]);
+			Assert.Single(system.transform.Find("PinReset").GetComponent<AudioSource>().Played);
+			Assert.Equal(1, system.GetComponent<VariableManager>().lockpickDamage);
+			// These two would finish the lock had the three set pins stayed.
+			Push(system, order[3], order[4]);
+			Assert.False(chest.GetComponent<ChestLockPickScript>().hasWon);
+			Assert.Equal(3, system.transform.Find("PinReset").GetComponent<AudioSource>().Played.Count);
+		}
+
+		[Fact]
+		public void TheLastBrokenPickEndsTheAttemptAndTheNextLootShowsMaxTries()
+		{
+			Start("FarmHouse");
+			GameObject chest = FindChest(true, 2);
 			for (int tries = 1; tries <= 3; tries++)
 			{
-				Snap(system);
-				Assert.Single(system.transform.Find("Snap").GetComponent<AudioSource>().Played);
-				Assert.Equal(0, system.GetComponent<VariableManager>().lockpickDamage);
+				Snap(OpenLock(chest));
 				Assert.Equal(tries, chest.GetComponent<ChestScript>().timesTried);
-				if (tries < 3) system = OpenLock(chest);
+				Assert.Null(GameObject.FindGameObjectWithTag("VariableManager"));
 			}
-			Assert.Equal("1", Inv.triesLeft.text);
-			OpenLock(chest);
+			Assert.False(Gui.MaxTriedPanel.activeSelf);
+			Assert.Null(OpenLock(chest));
 			Assert.True(Gui.MaxTriedPanel.activeSelf);
-
-			GameObject other = FindChest(true, 3);
-			system = OpenLock(other);
-			Inv.NewLockSystem.OnClick();
-			Engine.Step(0.02f);
-			Assert.True(other.GetComponent<ChestLockPickScript>().hasWon);
-			Assert.False(Inv.lockPickPanel.activeSelf);
-			Assert.True(system == null);
-			Gui.Loot();
-			Assert.Same(Gui.openChestPref.GetComponent<MeshFilter>().sharedMesh, other.GetComponent<MeshFilter>().mesh);
-
-			GameObject third = Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>() && !c.GetComponent<ChestLockPickScript>().hasWon && c != chest);
-			List<GameObject> loot = new List<GameObject>(Items(third));
-			OpenLock(third);
-			Gui.VideoAdOpenChest();
-			Engine.Step(0.02f);
-			Assert.True(third.GetComponent<ChestLockPickScript>().hasWon);
-			Assert.Null(GameObject.FindGameObjectWithTag("VariableManager"));
-			Assert.All(loot, i => Assert.Same(Inv.objectChestScreen.transform, i.transform.parent));
 			Assert.Empty(Engine.Exceptions);
 		}
 

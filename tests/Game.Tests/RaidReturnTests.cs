@@ -29,6 +29,9 @@ namespace Game.Tests
 			ToRaid();
 			List<GameObject> carried = new List<GameObject>(Inv.inventoryItems);
 			BackToCamp back = Scene.Object("Back").AddComponent<BackToCamp>();
+			Hero.Damage(100);
+			Engine.Step(0.02f);
+			Assert.True(Gui.GameOver.activeSelf);
 			back.PlayerDead();
 			back.GoToCamp(6);
 			Assert.Empty(Inv.inventoryItems);
@@ -43,28 +46,39 @@ namespace Game.Tests
 		public void I11_RewardScreenTotalsPaysDoublesAfterTheVideoAndAwardsHR()
 		{
 			ToRaid();
-			StatsManager.Instance.KillCount = 3;
-			StatsManager.Instance.BoxesOpened = 2;
-			StatsManager.Instance.ItemsFound = 5;
-			GlobalGameManager.PData.HRProgress = 70;
-			XP.Instance.AddExp(1);
+			Actor enemy = Enemy(0, 10);
+			Engine.Run(0.3f, 0.02f);
+			Hero.ContinuesShooting = true;
+			Gui.Shoot();
+			Engine.Run(1f, 0.02f);
+			Gui.StopShoot();
+			Assert.False(enemy.IsAlive());
+			Reach(Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>()));
+			Gui.Loot();
+			Gui.VideoAdOpenChest();
+			GameObject food = Inv.chestScript.chestObjects.Find(o => o.name == "Food(Clone)");
+			Drag(food, 0, 1);
+			Drag(food, 0, 2);
+			Assert.Equal(1, StatsManager.Instance.KillCount);
+			Assert.Equal(1, StatsManager.Instance.ItemsFound);
+			GlobalGameManager.PData.HRProgress = 90;
 			Recaller.SetActive(true);
 			Engine.Run(5.2f, 0.02f);
 			RewardScreen r = Reward.GetComponent<RewardScreen>();
 			Assert.True(Reward.activeSelf);
-			Assert.Equal("50", r.TotalXP.text);
+			Assert.Equal("12", r.TotalXP.text);
 			Assert.Equal("-", r.LevelClearedXP.text);
-			Assert.Equal(575, GlobalGameManager.PProfile.Cash);
+			Assert.Equal(518, GlobalGameManager.PProfile.Cash);
 			r.StartVideoAdd();
-			Assert.Equal("100", r.TotalXP.text);
-			Assert.Equal("150", r.SoftCurrencyBonus.text);
-			Assert.Equal(650, GlobalGameManager.PProfile.Cash);
+			Assert.Equal("24", r.TotalXP.text);
+			Assert.Equal("36", r.SoftCurrencyBonus.text);
+			Assert.Equal(536, GlobalGameManager.PProfile.Cash);
 			r.ShowHRBar();
 			Assert.Equal("CAMP", r.NextText.text);
 			Assert.False(r.NextButton.activeSelf);
 			Engine.Run(4f, 0.02f);
 			Assert.True(r.NextButton.activeSelf);
-			Assert.Equal(20, Data.LoadProgress().HRProgress);
+			Assert.Equal(2, Data.LoadProgress().HRProgress);
 			Assert.Equal(1, PlayerPrefs.GetInt("NewHRCount"));
 			r.ShowHRBar();
 			Engine.Run(0.2f, 0.02f);
@@ -93,7 +107,7 @@ namespace Game.Tests
 		public void I12_BackAtCampNewItemsAreListedStockedAndThePanelCloses()
 		{
 			ToRaid();
-			Gui.usedChest = Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>());
+			Reach(Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>()));
 			Gui.Loot();
 			Gui.VideoAdOpenChest();
 			GameObject food = Inv.chestScript.chestObjects.Find(o => o.name == "Food(Clone)");

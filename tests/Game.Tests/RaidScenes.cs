@@ -107,6 +107,7 @@ namespace Game.Tests
 			Food = Item("Food", "Resource", WeaponClass.Item, 2, 1, 1);
 			Chest = Scene.Object("Chest", "Untagged", Prefabs.transform);
 			Chest.AddComponent<MeshFilter>();
+			Chest.AddComponent<Collider>();
 			// The lock-pick system: its state, the lock manager with five pins, the difficulty manager, the main collider.
 			LockSystem = Scene.Object("LockPickSystem", "VariableManager", Prefabs.transform);
 			LockSystem.AddComponent<VariableManager>();
@@ -114,13 +115,16 @@ namespace Game.Tests
 			lm.pinColor = new Color32(255, 0, 0, 255);
 			lm.soundSnap = Scene.Object("Snap", "Untagged", LockSystem.transform);
 			lm.soundSnap.AddComponent<AudioSource>().clip = AudioClip.Create("snap", 1f);
+			lm.soundPinReset = Scene.Object("PinReset", "Untagged", LockSystem.transform);
+			lm.soundPinReset.AddComponent<AudioSource>().clip = AudioClip.Create("reset", 1f);
 			for (int i = 0; i < 5; i++) lm.Pins.Add(Scene.Object("Pin" + i, "GoodPin", LockSystem.transform));
-			lm.Pins.ForEach(p => p.AddComponent<SpriteRenderer>());
+			lm.Pins.ForEach(p => { p.AddComponent<SpriteRenderer>(); p.AddComponent<Collider2D>(); });
 			DifficultyManagerScript dm = LockSystem.AddComponent<DifficultyManagerScript>();
 			dm.LockScript = Scene.Object("MainCollider", "Untagged", LockSystem.transform).AddComponent<LockPinScript>();
 			Scene.Object("Lock", "Untagged", LockSystem.transform).AddComponent<LockpickDamage>().lockMan = lm;
 			LockedChest = Scene.Object("LockedChest", "Untagged", Prefabs.transform);
 			LockedChest.AddComponent<MeshFilter>();
+			LockedChest.AddComponent<Collider>();
 			ChestLockPickScript cl = LockedChest.AddComponent<ChestLockPickScript>();
 			cl.lockPickSystem = LockSystem; cl.vMan = LockSystem.GetComponent<VariableManager>(); cl.lMan = lm; cl.difficultyMan = dm;
 			ChestKinds = new[] { Chest, LockedChest };
@@ -204,7 +208,9 @@ namespace Game.Tests
 			Hero.Animator = Player.AddComponent<Animator>();
 			Hero.MaxHealth = Hero.CurrentHealth = 100;
 			Fill(Player.AddComponent<PlayerController>(), "AudioPlayer", "healSound");
-			Gui = Fill(Player.AddComponent<PlayerGUI>(), "openChestPref", "MaxTriedPanel");
+			Gui = Fill(Player.AddComponent<PlayerGUI>(), "openChestPref", "MaxTriedPanel", "GameOver");
+			Gui.LootButton = Ui("Loot", Player.transform).AddComponent<Button>();
+			Gui.LootButton.gameObject.SetActive(false);
 			Gui.openChestPref.AddComponent<MeshFilter>().sharedMesh = new Mesh();
 			Player.SetActive(true);
 			GameObject lvl = Scene.Object("Level");
@@ -228,6 +234,27 @@ namespace Game.Tests
 			Recall r = Fill(Recaller.AddComponent<Recall>(), "MinuteCounter");
 			r.MinuteCounter.AddComponent<ContextHolder>().Context = new TimerContext { Count = 5 };
 			r.RewardScreen = Reward;
+		}
+
+		/// <summary>Walks the player into the chest's trigger, as the engine reports it.</summary>
+		public static void Reach(GameObject chest) { Player.SendMessage("OnTriggerEnter", chest.GetComponent<Collider>()); }
+
+		/// <summary>An enemy as a raid level holds one: actor at 30 of 100 health, AI controller, default weapon, behaviour tree.</summary>
+		public static Actor Enemy(float x, float z, params BehaviorDesigner.Runtime.Tasks.Task[] tasks)
+		{
+			GameObject e = Scene.Object("Enemy");
+			e.SetActive(false);
+			e.transform.position = new Vector3(x, 0, z);
+			Actor a = e.AddComponent<Actor>();
+			a.Animator = e.AddComponent<Animator>();
+			a.MaxHealth = 100;
+			a.CurrentHealth = 30;
+			a.HealthRegen = 5;
+			e.AddComponent<AIController>();
+			e.AddComponent<DefaultEquip>();
+			e.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>().Tasks.AddRange(tasks);
+			e.SetActive(true);
+			return a;
 		}
 
 		/// <summary>Drags the item by the pointer so its top-left cell lands at (col, row) of the grid, and drops it unless told not to.</summary>
