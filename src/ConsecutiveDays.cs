@@ -121,6 +121,7 @@ public class ConsecutiveDays : MonoBehaviour
         WeapToIns.transform.SetParent(InventoryScript.instance.objectChestScreen.transform, false);
 
         WeapToIns.GetComponent<SlotObject>().Init();
+        WeaponDealer.instance.Save();
 
         break;
     }

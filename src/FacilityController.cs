@@ -290,7 +290,7 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
     if (resourcePool != null && resourcePool != RB)
       resourcePool.OnResourceChange += UpdateUIContext;
 
-    UpdateStats();
+    LevelInit();
   }
 
   void UpdateUIContext()

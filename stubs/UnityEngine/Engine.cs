@@ -157,6 +157,16 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = target, method = method, at = Time.time + delay });
 		}
 
+		/// <summary>Marks an object the host built as a prefab asset: Destroy refuses it and everything under it, as Unity refuses an asset.</summary>
+		public static void MarkPrefab(GameObject prefab) { prefab.prefabAsset = true; }
+
+		internal static bool IsPrefabAsset(Object obj)
+		{
+			for (Transform t = obj is GameObject go ? go.transform : ((Component)obj).transform; t != null; t = t.parent)
+				if (t.gameObject.prefabAsset) return true;
+			return false;
+		}
+
 		internal static void ScheduleDestroy(Object obj, float at) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, at)); }
 
 		internal static void DestroyNow(Object obj)

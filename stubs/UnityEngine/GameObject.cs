@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keepOnLoad;
+		internal bool prefabAsset;
 		internal bool active = true;
 		Transform trans;
 

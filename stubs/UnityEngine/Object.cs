@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object: the base of every engine object, with Unity's null semantics
-// (a destroyed object compares equal to null), Destroy at the end of the frame and Instantiate.
+// (a destroyed object compares equal to null), Destroy at the end of the frame (refused, as in Unity, for a
+// prefab asset the host marked) and Instantiate.
 namespace UnityEngine
 {
 	public class Object
@@ -18,7 +19,12 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time + t); }
+		public static void Destroy(Object obj, float t)
+		{
+			if (IsNull(obj)) return;
+			if (Engine.IsPrefabAsset(obj)) Debug.LogError("Destroying assets is not permitted to avoid data loss: " + obj);
+			else Engine.ScheduleDestroy(obj, Time.time + t);
+		}
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -223,6 +223,15 @@ namespace Game.Tests
 			Assert.Equal(new[] { 3, 1 }, new[] { filter.Level, filter.HR.Count });
 			Assert.Equal(new[] { 42f, 7, 200 }, new[] { filter.RP.Content, filter.GetComponent<ResourcePool>().Content, filter.RP.Capacity });
 			Assert.Equal("3/4", filter.UIContext.Level);
+
+			// A saved level above the cap starts at the cap.
+			FacilityData saved = Data.LoadObject<FacilityData>("WaterFilter");
+			saved.Level = 9;
+			Data.SaveObject(saved, "WaterFilter");
+			Engine.Reset("powergen");
+			filter = SavedFilter(new CampScene());
+			Assert.Equal(new[] { 4, 250 }, new[] { filter.Level, (int)filter.RP.Capacity });
+			Assert.Equal("4/4", filter.UIContext.Level);
 		}
 
 		[Fact]
@@ -293,6 +302,7 @@ namespace Game.Tests
 			GameObject line = Scene.Object("FeedbackText");
 			line.AddComponent<RectTransform>();
 			line.AddComponent<Text>();
+			Engine.MarkPrefab(line);
 			MessageCenter feedback = CampScene.Add<MessageCenter>(camp.Go("Feedback"), m => m.messageGO = line);
 			camp.Open();
 
@@ -355,12 +365,11 @@ namespace Game.Tests
 			Assert.False(later.activeSelf);
 		}
 
-		static ConsecutiveDays DailyReward(CampScene camp)
+		/// <summary>The camp's shop with the daily reward panel: 5 hard cash, 100 soft cash, then a rifle.</summary>
+		static ConsecutiveDays DailyReward(bool fresh)
 		{
-			camp.Managers();
-			camp.Dealer();
-			GameObject inventory = camp.Go("Inventory", hidden: true);
-			InventoryScript.instance = inventory.AddComponent<InventoryScript>();
+			ShopCamp shop = ShopCamp.Launch(fresh);
+			CampScene camp = new CampScene();
 			GameObject daily = camp.Go("DailyReward");
 			Transform days = camp.Go("Days", parent: daily).transform;
 			for (int i = 0; i < 3; i++)
@@ -371,8 +380,8 @@ namespace Game.Tests
 			}
 			GameObject claim = CampScene.Add<Button>(camp.Go("Claim", parent: daily)).gameObject;
 			CampScene.Add<ContextHolder>(daily);
-			RewardCouple[] rewards = { new RewardCouple { CashType = Currency.Hard, Amount = 5 }, new RewardCouple { CashType = Currency.Soft, Amount = 100 }, new RewardCouple { CashType = Currency.Hard, Amount = 20 } };
-			ConsecutiveDays reward = CampScene.Add<ConsecutiveDays>(daily, c => { c.claimButt = claim; c.Panel = days; c.isActive = Color.green; c.notActive = Color.red; c.videoRewards = rewards; });
+			RewardCouple[] rewards = { new RewardCouple { CashType = Currency.Hard, Amount = 5 }, new RewardCouple { CashType = Currency.Soft, Amount = 100 }, new RewardCouple { CashType = Currency.Weapon } };
+			ConsecutiveDays reward = CampScene.Add<ConsecutiveDays>(daily, c => { c.claimButt = claim; c.Panel = days; c.isActive = Color.green; c.notActive = Color.red; c.videoRewards = rewards; c.weaponReward = shop.Manager.DecideSprite(1, 0); });
 			camp.Open();
 			return reward;
 		}
@@ -380,8 +389,7 @@ namespace Game.Tests
 		[Fact]
 		public void DailyRewardPaysAfterTheVideoAndWaitsADay()
 		{
-			Scene.Fresh();
-			ConsecutiveDays daily = DailyReward(new CampScene());
+			ConsecutiveDays daily = DailyReward(true);
 			Button claim = daily.claimButt.GetComponent<Button>();
 			Assert.True(claim.interactable); // the first claim needs no wait
 			Assert.Equal("5", daily.Panel.GetChild(0).GetChild(2).GetComponent<Text>().text);
@@ -396,11 +404,11 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("DayCount", 2);
 			GlobalGameManager.PProfile.TimeStamp = DateTime.Now.AddHours(-25);
 			Data.SavePlayerProfile(GlobalGameManager.PProfile);
-			Engine.Reset("powergen");
-			daily = DailyReward(new CampScene()); // the next day's start
+			daily = DailyReward(false); // the next day's start
 			Assert.True(daily.claimButt.GetComponent<Button>().interactable);
 			daily.StartVideoAdd();
-			Assert.Equal(new[] { 40, 0 }, new[] { GlobalGameManager.PProfile.HardCash, PlayerPrefs.GetInt("DayCount") });
+			Assert.Equal(0, PlayerPrefs.GetInt("DayCount"));
+			Assert.Equal(new[] { "Rifle 0(Clone)" }, ShopCamp.Launch(false).Chest()); // the weapon is still there after a restart
 		}
 	}
 }

@@ -10,6 +10,7 @@ using Slash.Unity.DataBind.Examples.LabelSetter;
 using Slash.Unity.DataBind.Examples.StringToUpperFormatter;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using VoxelBusters.NativePlugins;
 using UnityEngine.UI;
 using Xunit;
 
@@ -236,16 +237,20 @@ namespace Game.Tests
 		public void RatePromptEveryFourthStartUnlessOptedOut()
 		{
 			Scene.Fresh();
-			int before = NPBinding.Utility.RateMyApp.PromptCount;
-			for (int i = 1; i <= 8; i++)
+			RateMyApp rate = NPBinding.Utility.RateMyApp;
+			int before = rate.PromptCount;
+			int[] prompts = new int[12];
+			for (int i = 0; i < 12; i++)
 			{
+				// The player answers the first prompt 'remind me later', the second 'don't ask again'.
+				rate.NextAnswer = i < 4 ? RateMyApp.Answer.RemindMeLater : RateMyApp.Answer.DontAskAgain;
 				Scene.Object("RateMe").AddComponent<FastRateMe>();
 				Engine.Step(0.1f);
-				Assert.Equal(before + i / 4, NPBinding.Utility.RateMyApp.PromptCount);
+				prompts[i] = rate.PromptCount - before;
 			}
-			PlayerPrefs.SetInt("np-dont-show", 1);
-			for (int i = 0; i < 4; i++) { Scene.Object("RateMe").AddComponent<FastRateMe>(); Engine.Step(0.1f); }
-			Assert.Equal(before + 2, NPBinding.Utility.RateMyApp.PromptCount);
+			rate.NextAnswer = RateMyApp.Answer.RemindMeLater;
+			Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1, 2, 2, 2, 2, 2 }, prompts);
+			Assert.Equal(1, PlayerPrefs.GetInt("np-dont-show"));
 		}
 
 		[Fact]

@@ -100,6 +100,7 @@ namespace Game.Tests
 			Prefabs = Scene.Object("Prefabs");
 			Prefabs.SetActive(false);
 			Object.DontDestroyOnLoad(Prefabs);
+			Engine.MarkPrefab(Prefabs);
 			Pistol = Item("Pistol", "Weapon", WeaponClass.Pistol, 0, 1, 1);
 			Rifle = Item("Rifle", "Weapon", WeaponClass.Rifle, 0, 2, 1);
 			Herb = Item("Green Herb", "Item", WeaponClass.Item, 0, 1, 1);

@@ -69,6 +69,7 @@ namespace Game.Tests
 			Manager = Scene.Object("WeaponManager").AddComponent<WeaponManager>();
 			prefabs = Scene.Object("Prefabs", "Untagged", Manager.transform);
 			prefabs.SetActive(false);
+			Engine.MarkPrefab(prefabs);
 			for (int c = 0; c < 5; c++)
 			{
 				WeaponCatagorie cat = new WeaponCatagorie { Name = c < 4 ? Categories[c] : "Items" };

@@ -182,11 +182,16 @@ namespace Game.Tests
 			Assert.Equal(new List<int> { 1 }, Saved().itemID);
 			Assert.Equal("0", s.SellHolder.totalWorth.text);
 
-			// The next sale's first row starts at the top again.
-			s.Resources.FoodForSale();
-			Assert.Equal(-50, s.SellHolder.sellTexts[0].GetComponent<RectTransform>().anchoredPosition.y);
 			Engine.Step(0.02f);
 			Assert.False(rifle);
+
+			// The next sale of the same resource: its first row starts at the top again.
+			s.Resources.WaterForSale();
+			Assert.Equal(-50, s.SellHolder.sellTexts[0].GetComponent<RectTransform>().anchoredPosition.y);
+			s.Menu.SellItems();
+			Engine.Step(0.02f);
+			Assert.Equal(80, Data.LoadPlayerProfile().Cash);
+			Assert.Equal(0, Data.LoadProgress().Water);
 		}
 
 		[Fact]
