@@ -4,13 +4,16 @@ using BehaviorDesigner.Runtime.Tasks;
 [TaskDescription ("Reloads Weapon")]
 public class ReloadAction : Action
 {
+  Actor actor;
+
   public override void OnStart ()
   {
+    actor = gameObject.GetComponent<Actor> ();
   }
 
   public override TaskStatus OnUpdate ()
   {
-    // Always fails, so a branch that needs this task never passes it.
-    return TaskStatus.Failure;
+    actor.Reload ();
+    return TaskStatus.Success;
   }
 }

@@ -197,6 +197,12 @@ public class ResourceGeneratorContext : Context {
     /// </summary>
     public void AddInput() {
         var flagHasResource = false;
+        var referencedGen = this.Facility.GetComponent<ResourcePool>();
+
+        // A full pool takes no unit, so the player's stock stays as it was.
+        if (referencedGen.IsFull) {
+            return;
+        }
 
         var refProgressStats = GameObject.FindGameObjectWithTag("GameManager").GetComponent<ProgressStats>();
 
@@ -219,12 +225,7 @@ public class ResourceGeneratorContext : Context {
             }
         }
 
-
-        // If the pool is already full, the unit taken above is not added back, so it is lost; the
-        // out-of-input message only covers the case where no unit was taken.
-        var referencedGen = this.Facility.GetComponent<ResourcePool>();
-
-        if (flagHasResource && !referencedGen.IsFull) {
+        if (flagHasResource) {
             this.Facility.GetComponent<ResourcePool>().Content++;
             this.Facility.UpdateStats();
         }
@@ -233,7 +234,7 @@ public class ResourceGeneratorContext : Context {
             MessageHandler.Instance.PushMessage(this.Facility.Icon, "<color=red>Out of input resources!</color>");
         }
 
-        // Saved on every call, even when nothing changed.
+        // Saved on every call below a full pool, even when no unit was taken.
         Data.SavePlayerProfile(GlobalGameManager.PProfile);
         Data.SaveProgress(GlobalGameManager.PData);
     }

@@ -106,7 +106,9 @@ public class RewardScreen : MonoBehaviour
 
             for (int i = 0; i < ChestManager.instance.AllChests.Count; i++)
             {
-                if (!ChestManager.instance.AllChests[i].GetComponent<ChestScript>().isOpened)
+                // A chest whose lock was won counts as opened too.
+                ChestLockPickScript chestLock = ChestManager.instance.AllChests[i].GetComponent<ChestLockPickScript>();
+                if (!ChestManager.instance.AllChests[i].GetComponent<ChestScript>().isOpened && (chestLock == null || !chestLock.hasWon))
                 {
                     StatsManager.Instance.LevelCleared = false;
                     break;

@@ -78,6 +78,8 @@ namespace Game.Tests
 			CampScene camp = CampScene.Fresh().Managers();
 			FacilityController people = camp.People(1);
 			FacilityController filter = camp.Facility("WaterFilter", camp.Pool("WaterStorage", 20), 0);
+			FacilityController processor = camp.Facility("FoodProcessor", camp.Pool("FoodStorage", 0), 0);
+			processor.GetComponent<ResourcePool>().Capacity = 10;
 			ContextHolder panel = CampScene.Add<ContextHolder>(camp.Go("FacilityPanel", hidden: true));
 			CampScene.Add<ShowFacilityUI>(filter.gameObject, s => s.UI = panel.gameObject);
 			camp.Open();
@@ -109,6 +111,9 @@ namespace Game.Tests
 			ui.AddInput();
 			Assert.Equal("11", ui.Input);
 			Assert.Equal(new[] { "<color=red>Out of input resources!</color>" }, camp.Messages);
+			int food = camp.Stats.Food;
+			processor.UIContext.AddInput(); // its input pool is full: the stock keeps its unit
+			Assert.Equal(food, camp.Stats.Food);
 		}
 
 		[Fact]

@@ -14,17 +14,19 @@ namespace Game.Tests
 		{
 			Start("CityHood");
 			Assert.Same(Player, GlobalVariables.Instance.GetVariable("Player").GetValue());
-			Actor shooter = Enemy(0, 10, new ActorIsAlive(), new SetAlertState(), new ActorIsAllerted(), new ShootAction { TargetTag = "Player" });
+			Actor shooter = Enemy(0, 10, new ActorIsAlive(), new SetAlertState(), new ActorIsAllerted(), new ShootAction { TargetTag = "Player" }, new ReloadAction());
 			Actor healer = Enemy(20, 0, new HealthCondition { MinHealth = 40, MaxHealth = 60 }, new HealthRegenAction());
-			Actor idle = Enemy(-20, 0, new ReloadAction(), new SetAlertState());
 			Engine.Run(0.3f, 0.02f);
+			ProjectileWeapon gun = shooter.WeaponOBJ.GetComponent<ProjectileWeapon>();
 			Assert.Equal(0, shooter.Animator.GetInteger("WeaponType"));
 			Assert.True(shooter.GetComponent<AIController>().IsAlerted);
-			Assert.False(idle.GetComponent<AIController>().IsAlerted);
-			Assert.Equal(80, Hero.CurrentHealth);
+			// One shot, then the reload holds the next one back.
+			Assert.Equal(90, Hero.CurrentHealth);
+			Assert.Equal(gun.ClipSize - 1, gun.Rounds);
 			shooter.Damage(100);
-			Engine.Run(1.5f, 0.02f);
-			Assert.Equal(80, Hero.CurrentHealth);
+			Engine.Run(gun.ReloadSpeed, 0.02f);
+			Assert.Equal(90, Hero.CurrentHealth);
+			Assert.Equal(gun.ClipSize, gun.Rounds);
 			Assert.Equal(100, healer.CurrentHealth);
 		}
 

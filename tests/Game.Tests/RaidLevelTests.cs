@@ -133,31 +133,9 @@ namespace Game.Tests
 			Engine.Step(0.02f);
 		}
 
-		static GameObject OpenLock(GameObject chest)
-		{
-			Reach(chest);
-			Gui.Loot();
-			Engine.Step(0.02f);
-			return GameObject.FindGameObjectWithTag("VariableManager");
-		}
-
 		static string[] Tags(GameObject system)
 		{
 			return system.GetComponent<LockManagerScript>().Pins.ConvertAll(p => p.tag).ToArray();
-		}
-
-		/// <summary>The lock's pins in its picking order: the good ones first, then the bad ones from the highest down to BadPin1, the last.</summary>
-		static List<GameObject> PickingOrder(GameObject system)
-		{
-			List<GameObject> pins = system.GetComponent<LockManagerScript>().Pins;
-			List<GameObject> order = pins.FindAll(p => p.tag == "GoodPin");
-			for (int b = 5; b >= 1; b--) order.AddRange(pins.FindAll(p => p.tag == "BadPin" + b));
-			return order;
-		}
-
-		static void Push(GameObject system, params GameObject[] pins)
-		{
-			foreach (GameObject pin in pins) system.transform.Find("MainCollider").gameObject.SendMessage("OnTriggerEnter2D", pin.GetComponent<Collider2D>());
 		}
 
 		[Fact]

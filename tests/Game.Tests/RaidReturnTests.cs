@@ -53,9 +53,17 @@ namespace Game.Tests
 			Engine.Run(1f, 0.02f);
 			Gui.StopShoot();
 			Assert.False(enemy.IsAlive());
-			Reach(Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>()));
-			Gui.Loot();
-			Gui.VideoAdOpenChest();
+			// Every chest opened: the first locked one by its pins, the other locked ones by the video.
+			GameObject system = OpenLock(Chests.AllChests[0]);
+			Push(system, PickingOrder(system).ToArray());
+			Engine.Run(0.4f, 0.02f);
+			foreach (GameObject chest in Chests.AllChests.GetRange(1, 5))
+			{
+				Inv.chestScript.FromUIToChest();
+				Reach(chest);
+				Gui.Loot();
+				if (chest.GetComponent<ChestLockPickScript>()) Gui.VideoAdOpenChest();
+			}
 			GameObject food = Inv.chestScript.chestObjects.Find(o => o.name == "Food(Clone)");
 			Drag(food, 0, 1);
 			Drag(food, 0, 2);
@@ -66,19 +74,19 @@ namespace Game.Tests
 			Engine.Run(5.2f, 0.02f);
 			RewardScreen r = Reward.GetComponent<RewardScreen>();
 			Assert.True(Reward.activeSelf);
-			Assert.Equal("12", r.TotalXP.text);
-			Assert.Equal("-", r.LevelClearedXP.text);
-			Assert.Equal(518, GlobalGameManager.PProfile.Cash);
+			Assert.Equal("62", r.TotalXP.text);
+			Assert.Equal("50", r.LevelClearedXP.text);
+			Assert.Equal(593, GlobalGameManager.PProfile.Cash);
 			r.StartVideoAdd();
-			Assert.Equal("24", r.TotalXP.text);
-			Assert.Equal("36", r.SoftCurrencyBonus.text);
-			Assert.Equal(536, GlobalGameManager.PProfile.Cash);
+			Assert.Equal("124", r.TotalXP.text);
+			Assert.Equal("186", r.SoftCurrencyBonus.text);
+			Assert.Equal(686, GlobalGameManager.PProfile.Cash);
 			r.ShowHRBar();
 			Assert.Equal("CAMP", r.NextText.text);
 			Assert.False(r.NextButton.activeSelf);
 			Engine.Run(4f, 0.02f);
 			Assert.True(r.NextButton.activeSelf);
-			Assert.Equal(2, Data.LoadProgress().HRProgress);
+			Assert.Equal(52, Data.LoadProgress().HRProgress);
 			Assert.Equal(1, PlayerPrefs.GetInt("NewHRCount"));
 			r.ShowHRBar();
 			Engine.Run(0.2f, 0.02f);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Slash.Unity.DataBind.Core.Presentation;
 using UnityEngine;
@@ -239,6 +240,29 @@ namespace Game.Tests
 
 		/// <summary>Walks the player into the chest's trigger, as the engine reports it.</summary>
 		public static void Reach(GameObject chest) { Player.SendMessage("OnTriggerEnter", chest.GetComponent<Collider>()); }
+
+		/// <summary>Walks to the locked chest and loots it: the lock-pick system it opens.</summary>
+		public static GameObject OpenLock(GameObject chest)
+		{
+			Reach(chest);
+			Gui.Loot();
+			Engine.Step(0.02f);
+			return GameObject.FindGameObjectWithTag("VariableManager");
+		}
+
+		/// <summary>The lock's pins in its picking order: the good ones first, then the bad ones from the highest down to BadPin1, the last.</summary>
+		public static List<GameObject> PickingOrder(GameObject system)
+		{
+			List<GameObject> pins = system.GetComponent<LockManagerScript>().Pins;
+			List<GameObject> order = pins.FindAll(p => p.tag == "GoodPin");
+			for (int b = 5; b >= 1; b--) order.AddRange(pins.FindAll(p => p.tag == "BadPin" + b));
+			return order;
+		}
+
+		public static void Push(GameObject system, params GameObject[] pins)
+		{
+			foreach (GameObject pin in pins) system.transform.Find("MainCollider").gameObject.SendMessage("OnTriggerEnter2D", pin.GetComponent<Collider2D>());
+		}
 
 		/// <summary>An enemy as a raid level holds one: actor at 30 of 100 health, AI controller, default weapon, behaviour tree.</summary>
 		public static Actor Enemy(float x, float z, params BehaviorDesigner.Runtime.Tasks.Task[] tasks)
