@@ -100,6 +100,7 @@ namespace Game.Tests
 			Reward.SetActive(true);
 			Engine.Step(0.02f);
 			RewardScreen r = Reward.GetComponent<RewardScreen>();
+			Assert.Equal("-", r.LevelClearedXP.text);
 			foreach (int[] c in new[] { new[] { 70, 520, 3, 30 }, new[] { 10, 80, 0, 50 }, new[] { 0, 200, 1, 0 } })
 			{
 				GlobalGameManager.PData.HRProgress = c[0];
