@@ -525,7 +525,7 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
 
   void UpdateProductionTime()
   {
-    if (Ticker == null)
+    if (Ticker == null || HR == null)
     {
       return;
     }
@@ -548,6 +548,12 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
 
     ResourceBurnerUpgradeTable currentUpgrade = null;
     int nextIndex = 0;
+    // Steps back to the table the level still reaches, e.g. after a downgrade.
+    while (CurrentRUT > 0 && Level < ProductionRB[CurrentRUT].level)
+    {
+      CurrentRUT--;
+    }
+
     // Moves forward at most one table per call, and only when the level equals that table's level.
     // A jump of several levels therefore skips tables.
     nextIndex = Mathf.Clamp(CurrentRUT + 1, 0, ProductionRB.Length - 1);

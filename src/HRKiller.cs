@@ -114,4 +114,9 @@ public class HRKiller : MonoBehaviour, ITickSubscriber
     Tick = UseGlobalTimeTick ? TickSchedular.GlobalTimePerTick : Tick;
     Subscribe();
   }
+
+  void OnDestroy()
+  {
+    UnSubscribe();
+  }
 }

@@ -17,7 +17,7 @@ public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
         float Out = 0;
 
         // Clamped to a valid index; with a 3-entry table, 5 assigned uses entry 2.
-        int assign = Mathf.Clamp(HR.Assigned, 0, ConsumptionTable.Length - 1);
+        int assign = HR != null ? Mathf.Clamp(HR.Assigned, 0, ConsumptionTable.Length - 1) : 0;
         if (Resources != null)
         {
 

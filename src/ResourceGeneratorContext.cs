@@ -305,7 +305,7 @@ public class ResourceGeneratorContext : Context {
             this.progressStats.HardCash -= this.Facility.UpgradeCostTableHardCash[this.Facility.Level - 1];
             this.Upgrade();
         }
-        else {
+        else if (WeaponDealer.instance != null) {
             WeaponDealer.instance.notEnoughGears.SetActive(true);
         }
     }
@@ -320,7 +320,7 @@ public class ResourceGeneratorContext : Context {
             this.progressStats.SoftCash -= this.Facility.UpgradeCostTable[this.Facility.Level - 1];
             this.Upgrade();
         }
-        else {
+        else if (WeaponDealer.instance != null) {
             WeaponDealer.instance.notEnoughGears.SetActive(true);
         }
     }

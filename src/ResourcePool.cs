@@ -84,6 +84,11 @@ public class ResourcePool : MonoBehaviour, IResourcePool {
 	/// </summary>
 	/// <returns>Overflow from the resource input.</returns>
 	public float In(float value = 1) {
+		// An infinite pool takes nothing in, so the whole value is handed back as overflow.
+		if (Infinite) {
+			return value;
+		}
+
 		// Overflow is measured before the clamp, because the clamp throws it away. Example:
 		// Content 90, Capacity 100, In(25) leaves 100 and returns 15.
 		Content += value;
@@ -148,13 +153,14 @@ public class ResourcePool : MonoBehaviour, IResourcePool {
 	public bool ApplyOut(IResourcePool r, float amount)
 	{
 		// An inactive or empty pool moves nothing and returns false, so the caller can tell that
-		// no transfer happened.
-		if (!IsActive || IsEmpty) {
+		// no transfer happened. An infinite pool is never empty, whatever its Content.
+		if (!IsActive || (IsEmpty && !Infinite)) {
 			return false;
 		}
 
-		// Out runs first, so this pool's change event fires before the receiver's.
-		r.In(Out(amount));
+		// Out runs first, so this pool's change event fires before the receiver's; what the
+		// receiver can't hold comes back here.
+		In(r.In(Out(amount)));
 		return true;
 	}
 
@@ -164,7 +170,8 @@ public class ResourcePool : MonoBehaviour, IResourcePool {
 			return false;
 		}
 
-		In (r.Out(amount));
+		// What this pool can't hold goes back to the source.
+		r.In (In (r.Out(amount)));
 		return true;
 	}
 

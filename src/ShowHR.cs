@@ -30,7 +30,9 @@ public class ShowHR : MonoBehaviour {
 
     void OnChange()
     {
-        pc.HrCount = fc.GetComponent<ResourcePool>().Content;
+        // Without the tagged progress context there is nothing to show.
+        if (pc != null)
+            pc.HrCount = fc.GetComponent<ResourcePool>().Content;
             
             
         

@@ -125,8 +125,9 @@ public class TickSchedular : MonoBehaviour {
 	/// <param name="subscriber">The object to be unsubscribed.</param>
 	public static void UnSubScribe(ITickSubscriber subscriber)
 	{
-		// Unknown subscribers are ignored. The emptied TimeTuple stays in the table and keeps
-		// counting.
+		// Unknown subscribers are ignored, also before anything subscribed. The emptied TimeTuple
+		// stays in the table and keeps counting.
+		Validate ();
 		if (subscribers.ContainsKey (subscriber)) {
 			int time;
 			subscribers.TryGetValue (subscriber, out time);

@@ -31,4 +31,8 @@ public class Ticker : MonoBehaviour, ITicker {
 		TimerContainer.GetComponent<ContextHolder>().Context=UIContext;
 		TickSchedular.AddUpdatable(this);
 	}
+
+	void OnDestroy () {
+		TickSchedular.RemoveUpdatable(this);
+	}
 }

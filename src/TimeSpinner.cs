@@ -9,6 +9,7 @@ public class TimeSpinner : MonoBehaviour {
 	public GameObject Processor;
 	public float Scalar=100;
 	int spins;
+	bool spinning;
 	public void OnTick(){
 		// Each full tick of the sibling Ticker consumes one pending hour.
 		spinCount--;
@@ -17,6 +18,7 @@ public class TimeSpinner : MonoBehaviour {
 			// On the last spin it unsubscribes, restores the saved time scale and clears the
 			// stored hour backlog.
 			GetComponent<Ticker>().OnFull-=OnTick;
+			spinning=false;
 			TickSchedular.Scalar=lastScale;
 			PlayerPrefs.SetInt("HoursPassed",0);
 			if(OverLay!=null)
@@ -59,7 +61,9 @@ public class TimeSpinner : MonoBehaviour {
 	}
 
 	public void StartSpinning(){
-		if(spinCount>0){
+		// While spinning, a second press neither adds the handler again nor saves the fast scale.
+		if(spinCount>0&&!spinning){
+			spinning=true;
 			if(OverLay!=null)
 				OverLay.SetActive(true);
 			GetComponent<Ticker>().OnFull+=OnTick;

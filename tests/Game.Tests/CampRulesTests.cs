@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,7 @@ namespace Game.Tests
 			CampScene camp = CampScene.Fresh();
 			ResourcePool tank = camp.Pool("Tank", 90), well = camp.Pool("Well", 0), cup = camp.Pool("Cup", 0);
 			well.Infinite = true;
+			CampScene.Add<ShowHR>(camp.People(1).gameObject); // no progress context here: nothing is shown
 			camp.Open();
 			int changes = 0;
 			tank.OnResourceChange += () => changes++;
@@ -38,6 +40,15 @@ namespace Game.Tests
 			tank.IsActive = false;
 			Assert.False(tank.ApplyOut(cup, 1));
 			Assert.Equal(new[] { 0, 100f }, new[] { cup.Content, tank.Content });
+
+			tank.IsActive = true;
+			tank.Content = 95;
+			Assert.True(well.ApplyOut(cup, 10)); // an infinite pool gives from an empty Content
+			Assert.True(cup.ApplyOut(tank, 10)); // what the tank can't hold stays in the cup
+			Assert.Equal(new[] { 5, 100f }, new[] { cup.Content, tank.Content });
+			tank.Content = 98;
+			Assert.True(tank.ApplyIn(cup, 5)); // and what it can't take goes back
+			Assert.Equal(new[] { 3, 100f, 0 }, new[] { cup.Content, tank.Content, well.Content });
 		}
 
 		[Fact]
@@ -46,7 +57,13 @@ namespace Game.Tests
 			CampScene camp = CampScene.Fresh().Managers();
 			FacilityController people = camp.People(1);
 			FacilityController filter = camp.Facility("WaterFilter", camp.Pool("WaterStorage", 0), 1);
+			FacilityController pump = camp.Facility("Pump", camp.Pool("Tank", 0), 0);
+			pump.HR = null; // a facility without workers keeps its own tick
 			camp.Open();
+			camp.Stats.SoftCash = camp.Stats.HardCash = 0;
+			pump.UIContext.UpgradeSoft(); // no money and no shop in this scene: nothing happens
+			pump.UIContext.UpgradeHard();
+			Assert.Equal(1, pump.Level);
 			Engine.Run(10, 1);
 			Assert.Equal(1, filter.RP.Content);
 
@@ -62,10 +79,11 @@ namespace Game.Tests
 		{
 			CampScene camp = CampScene.Fresh().Managers();
 			WeaponDealer dealer = camp.Dealer();
-			FacilityController filter = camp.Facility("WaterFilter", camp.Pool("WaterStorage", 0), 1);
+			FacilityController filter = camp.Facility("WaterFilter", camp.Pool("WaterStorage", 0), 1, camp.Pool("PowerStorage", 50));
 			GameObject[] models = { camp.Go("Tent", parent: filter.gameObject), camp.Go("Plant", parent: filter.gameObject, hidden: true) };
 			filter.UpgradePrefabs = models;
 			filter.UpgradeIndices = new[] { 1, 3 };
+			filter.ProductionRB = new[] { 1, 3 }.Select(l => new ResourceBurnerUpgradeTable { level = l, RBC = new[] { new ResourceBurnerController { Name = "PowerStorage", Consumption = l } } }).ToArray();
 			RadioTower tower = camp.Radio(camp.People(0).RP);
 			camp.Open();
 			ResourceGeneratorContext ui = filter.UIContext;
@@ -93,6 +111,7 @@ namespace Game.Tests
 			for (int i = 0; i < 4; i++) filter.DownGradeFacility();
 			Assert.Equal(1, filter.Level);
 			Assert.True(models[0].activeSelf);
+			Assert.Equal(new[] { "1", "1" }, new[] { filter.RB.Resources[0].Consumption.ToString(), filter.UIContext.PowerProductionLoss }); // back to the first table's burn
 
 			tower.fc.UpgradeFacility(); // the radio's call shortens to 4 minutes at once
 			Engine.Step(1);

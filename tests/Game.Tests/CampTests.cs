@@ -179,7 +179,7 @@ namespace Game.Tests
 			CampScene.Add<PopulationRBController>(people.gameObject, p => { p.RP = people.RP; p.Consumption = 0.5f; });
 			CampScene.Add<TickResourceSubscriber>(people.gameObject, t => t.Tick = 60);
 			FacilityController filter = camp.Facility("WaterFilter", camp.Pool("Filtered", 0), 1);
-			CampScene.Add<HRKiller>(camp.Go("HRKiller"), k => { k.HRPool = people; k.HRUsers = new[] { filter }; k.Dependencies = new[] { food, water }; });
+			HRKiller killer = CampScene.Add<HRKiller>(camp.Go("HRKiller"), k => { k.HRPool = people; k.HRUsers = new[] { filter }; k.Dependencies = new[] { food, water }; });
 			RadioTower tower = camp.Radio(people.RP);
 			TickSchedular.Scalar = 100; // 10 clock seconds a frame while opening, then 100 a frame: a population tick each frame
 			camp.Open();
@@ -196,6 +196,11 @@ namespace Game.Tests
 			Assert.Equal("300", tower.fc.UIContext.Capacity);
 			string died = "<color=red> Population -1</color>";
 			Assert.Equal(new[] { died, died, died, "<color=red>Population count = zero</color>" }, camp.Messages);
+
+			UnityEngine.Object.Destroy(killer.gameObject);
+			Engine.Step(0); // the killer's last tick, then it is destroyed at the frame's end
+			Engine.Step(1);
+			Assert.Equal(5, camp.Messages.Length); // and is ticked no more
 		}
 
 		static FacilityController SavedFilter(CampScene camp)
@@ -257,6 +262,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { true, true, false }, new[] { overlay.gameObject.activeSelf, spinner.Message.activeSelf, spinner.Processor.activeSelf });
 			Assert.Equal(3, spins());
 			spinner.StartSpinning();
+			spinner.StartSpinning(); // the button pressed again
 			Assert.Equal(100, TickSchedular.Scalar);
 			Engine.Run(2, 0.1f); // an hour is 60 clock seconds: 0.6 s at 100x
 			Assert.Equal(new[] { 0, 0 }, new[] { spins(), PlayerPrefs.GetInt("HoursPassed", -1) });
