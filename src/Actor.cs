@@ -194,7 +194,8 @@ public class Actor : MonoBehaviour, IDamageable {
 		if(OnHit != null)
 			OnHit.Invoke();
 		
-		if(CurrentHealth <= 0)
+		// A dead actor has canDie false; further hits leave its corpse as it is.
+		if(CurrentHealth <= 0 && canDie)
 		{			
 			Dead ();
 			canDie = false;

@@ -204,7 +204,7 @@ public class ChestManager : MonoBehaviour {
 
                         }
                     }
-                    else if (maxItems != 0 && maxOpenChestItems > 0)
+                    else if (maxItems > 0 && maxOpenChestItems > 0)
                     {
                         GameObject tempO = (GameObject)Instantiate(spawnItems[i].itemSprite, gameObject.transform.position, gameObject.transform.rotation);
                         maxItems--;

@@ -36,7 +36,7 @@ public class HealthRegenAction : Action
     isRegenHealth = true;
 
     // Adds HealthRegen every 0.1 s, so with regen 5 going from 80 to 100 takes four steps; the
-    // last step can overshoot MaxHealth.
+    // last step stops at MaxHealth.
     while (actor.CurrentHealth < actor.MaxHealth) {
       HealthRegeneration ();
       yield return new WaitForSeconds (0.1f);
@@ -47,6 +47,6 @@ public class HealthRegenAction : Action
 
   void HealthRegeneration ()
   {
-    actor.CurrentHealth += actor.HealthRegen;
+    actor.CurrentHealth = Mathf.Min (actor.CurrentHealth + actor.HealthRegen, actor.MaxHealth);
   }
 }

@@ -112,11 +112,14 @@ public class InventoryScript : MonoBehaviour, IDragDrop
             chestTweenOpen = chestPanel.transform.GetComponent<RectTransform>().DOLocalMove(chestPanel.transform.GetComponent<RectTransform>().localPosition - new Vector3(220, 0), .2f).SetEase(Ease.Linear).SetAutoKill(false);
         }
 
-        // Clear any completion callback from an earlier use before replaying.
+        // Clear any completion or rewind callback from an earlier use before replaying, so a close
+        // calls OnClose once.
         inventoryTween.OnComplete(null);
+        inventoryTween.OnRewind(null);
         inventoryTween.Restart(true);
 
         chestTweenOpen.OnComplete(null);
+        chestTweenOpen.OnRewind(null);
 
         // When the item list is hidden, the chest stays shut and the house panel is shown in its
         // place.
@@ -254,6 +257,8 @@ public class InventoryScript : MonoBehaviour, IDragDrop
     {
         cells = new Cell[InventoryHeight * InventoryWidth];
         cellGraphics = new GameObject[InventoryHeight * InventoryWidth];
+        // A rebuilt grid numbers its rows from the top again.
+        arrayRow = 0;
 
         for (int i = 0; i < cells.Length; i++)
         {
@@ -576,6 +581,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
                     thisItem.GetComponent<SlotObject>().outLine.SetActive(true);
                 }
             }
+            ResetPos(thisItem, true);
 
             if (!showItemList)
             {
@@ -663,11 +669,6 @@ public class InventoryScript : MonoBehaviour, IDragDrop
 
                         slotUsed = 1;
 
-                        if (OnDropToIventory != null)
-                        {
-                            OnDropToIventory();
-                        }
-
                         // Advance the row walk the same way as SetColor, so the checks for used
                         // cells follow the footprint shape.
                         if (i == (widthHeight.x * times) - 1)
@@ -682,6 +683,11 @@ public class InventoryScript : MonoBehaviour, IDragDrop
             // it with the new cells. isMoved marks the item as one that now belongs to the grid.
             if (slotUsed == 1)
             {
+                // Raised once per accepted drop.
+                if (OnDropToIventory != null)
+                {
+                    OnDropToIventory();
+                }
                 ResetPos(thisItem, false);
 
                 thisItem.GetComponent<SlotObject>().lastSlotsIndex.Clear();

@@ -55,6 +55,11 @@ public class InventoryUpgrade : MonoBehaviour {
             upgradeButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(235f, -160f);
             textPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(220f, -160f);
             panelYPlace = 160f;
+            // The earlier tween is killed before the new one takes its place.
+            if (upgradePanelTween != null)
+            {
+                upgradePanelTween.Kill();
+            }
             upgradePanelTween = textPanel.transform.GetComponent<RectTransform>().DOAnchorPos(new Vector2(65f, -panelYPlace), .4f).SetEase(Ease.InSine).SetAutoKill(false);
             upgradePanelTween.OnComplete(null);
             upgradePanelTween.Restart(true);

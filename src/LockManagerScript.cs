@@ -50,7 +50,7 @@ public class LockManagerScript : MonoBehaviour
 	{
 		Vman.needsReset = false;
 
-		int p1 = 0xa;
+		int p1 = Vman.theBadPin1;
 
 		// Any stored index above 4 counts as "not chosen yet"; 0 to 4 is a pin index kept from an
 		// earlier attempt and is reused instead of rolled again.
@@ -74,8 +74,7 @@ public class LockManagerScript : MonoBehaviour
 
 		Debug.Log(p1 + " - 5th");
 
-		// When the stored pin is reused, p1 keeps its 0xa start value, so that value is what lands
-		// in ExecutionOrder[4], not Vman.theBadPin1.
+		// p1 starts from the stored pin, so a reused pin lands in ExecutionOrder[4] too.
 		chestLock.ExecutionOrder[4] = p1;
 	}
 
@@ -83,8 +82,8 @@ public class LockManagerScript : MonoBehaviour
 	{
 		Vman.needsReset = false;
 
-		int p1 = 0xa;
-		int p2 = 0xa;
+		int p1 = Vman.theBadPin1;
+		int p2 = Vman.theBadPin2;
 
 		if (Vman.theBadPin1 > 4)
 		{
@@ -104,8 +103,7 @@ public class LockManagerScript : MonoBehaviour
 
 		if (Vman.theBadPin2 > 4)
 		{
-			// Re-rolls until it differs from p1; if p1 was reused it still holds 0xa, so the loop
-			// exits on the first roll and p2 may equal the stored pin.
+			// Re-rolls until it differs from p1, which holds the stored pin when one was reused.
 			do
 			{
 				p2 = Random.Range(0, 4);
@@ -134,9 +132,9 @@ public class LockManagerScript : MonoBehaviour
 	{
 		Vman.needsReset = false;
 
-		int p1 = 0xa;
-		int p2 = 0xa;
-		int p3 = 0xa;
+		int p1 = Vman.theBadPin1;
+		int p2 = Vman.theBadPin2;
+		int p3 = Vman.theBadPin3;
 
 		if (Vman.theBadPin1 > 4)
 		{
@@ -205,10 +203,10 @@ public class LockManagerScript : MonoBehaviour
 	{
 		Vman.needsReset = false;
 
-		int p1 = 0xa;
-		int p2 = 0xa;
-		int p3 = 0xa;
-		int p4 = 0xa;
+		int p1 = Vman.theBadPin1;
+		int p2 = Vman.theBadPin2;
+		int p3 = Vman.theBadPin3;
+		int p4 = Vman.theBadPin4;
 
 		if (Vman.theBadPin1 > 4)
 		{
@@ -297,11 +295,11 @@ public class LockManagerScript : MonoBehaviour
 	{
 		Vman.needsReset = false;
 
-		int p1 = 0xa;
-		int p2 = 0xa;
-		int p3 = 0xa;
-		int p4 = 0xa;
-		int p5 = 0xa;
+		int p1 = Vman.theBadPin1;
+		int p2 = Vman.theBadPin2;
+		int p3 = Vman.theBadPin3;
+		int p4 = Vman.theBadPin4;
+		int p5 = Vman.theBadPin5;
 
 		if (Vman.theBadPin1 > 4)
 		{

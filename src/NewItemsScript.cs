@@ -129,7 +129,7 @@ public class NewItemsScript : MonoBehaviour {
         for (int i = newItems.Count-1; i >= 0; i--)
         {           
             // A resource whose name is Food, Batteries or Water is added to ProgressStats and
-            // destroyed instead of being kept.
+            // destroyed instead of being kept, so it never reaches the chest.
             if (newItems[i].tag == "Resource")
             {
                 ProgressStats ps = GameObject.FindWithTag("GameManager").GetComponent<ProgressStats>();
@@ -138,18 +138,24 @@ public class NewItemsScript : MonoBehaviour {
                     Debug.Log(i + "Food");
                     ps.Food++;
                     Destroy(newItems[i]);
+                    newItems.RemoveAt(i);
+                    continue;
                 }
                 else if (newItems[i].name == "Batteries(Clone)")
                 {
                     Debug.Log(i + "Batteries");
                     ps.Batteries++;
                     Destroy(newItems[i]);
+                    newItems.RemoveAt(i);
+                    continue;
                 }
                 else if (newItems[i].name == "Water(Clone)")
                 {
                     Debug.Log(i + "Water");
                     ps.Water++;
                     Destroy(newItems[i]);
+                    newItems.RemoveAt(i);
+                    continue;
                 }
             }
             newItems[i].transform.SetParent(InventoryScript.instance.objectChestScreen.transform);

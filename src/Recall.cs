@@ -22,17 +22,17 @@ public class Recall : MonoBehaviour
     }
 
     /// <summary>
-    /// The countdown runs whenever the component is enabled; the active flag does not gate it.
+    /// The countdown runs whenever the component is enabled; the active flag lets it end once.
     /// </summary>
     private void Update()
     {
         this.timer += Time.deltaTime;
         // Ratio drives the bound progress display, e.g. 2.5 of 5 seconds gives 0.5.
         this.tc.Ratio = this.timer / this.RecallTime;
-        // Once past RecallTime this block repeats every frame until the object is disabled or the
-        // scene changes.
-        if (this.timer > this.RecallTime)
+        // Once past RecallTime this block runs once, until the object is enabled again.
+        if (this.active && this.timer > this.RecallTime)
         {
+            this.active = false;
             InventoryScript.instance.showItemList = true;
             if (MinuteCounter != null)
             {

@@ -532,7 +532,7 @@ public class WeaponDealer : MonoBehaviour
 			}
 		}
 
-		SelectWeapon (0);
+		SelectWeapon (selectedWeaponSlot);
 
 		// The scroll content is as wide as one slot times the weapon count, e.g. 5 weapons x 200 =
 		// 1000.

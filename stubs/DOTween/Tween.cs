@@ -38,7 +38,7 @@ namespace DG.Tweening
 		public void Play() { if (!killed) isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 
-		internal void Kill()
+		public void Kill()
 		{
 			killed = true;
 			isPlaying = false;

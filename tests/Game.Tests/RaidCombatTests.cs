@@ -16,6 +16,7 @@ namespace Game.Tests
 			Assert.Same(Player, GlobalVariables.Instance.GetVariable("Player").GetValue());
 			Actor shooter = Enemy(0, 10, new ActorIsAlive(), new SetAlertState(), new ActorIsAllerted(), new ShootAction { TargetTag = "Player" }, new ReloadAction());
 			Actor healer = Enemy(20, 0, new HealthCondition { MinHealth = 40, MaxHealth = 60 }, new HealthRegenAction());
+			healer.HealthRegen = 8; // 70 missing: the last step stops at the maximum
 			Engine.Run(0.3f, 0.02f);
 			ProjectileWeapon gun = shooter.WeaponOBJ.GetComponent<ProjectileWeapon>();
 			Assert.Equal(0, shooter.Animator.GetInteger("WeaponType"));
@@ -93,7 +94,7 @@ namespace Game.Tests
 			Assert.False(Hero.canMove || Hero.canDie || Hero.IsAlive());
 			Hero.Animator.SetBool("Death", false);
 			Hero.Damage(10);
-			Assert.False(Hero.Animator.GetBool("Death"));
+			Assert.False(Hero.Animator.GetBool("Death") || Hero.canMove);
 			Assert.Equal(2, hits);
 		}
 	}

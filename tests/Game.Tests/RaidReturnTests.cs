@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Raid;
@@ -74,6 +75,9 @@ namespace Game.Tests
 			Engine.Run(5.2f, 0.02f);
 			RewardScreen r = Reward.GetComponent<RewardScreen>();
 			Assert.True(Reward.activeSelf);
+			File.Delete(Application.persistentDataPath + "/PlayerProfile.dat");
+			Engine.Step(0.02f);
+			Assert.False(File.Exists(Application.persistentDataPath + "/PlayerProfile.dat")); // the recall saved once
 			Assert.Equal("62", r.TotalXP.text);
 			Assert.Equal("50", r.LevelClearedXP.text);
 			Assert.Equal(593, GlobalGameManager.PProfile.Cash);
@@ -121,6 +125,9 @@ namespace Game.Tests
 			Gui.VideoAdOpenChest();
 			GameObject food = Inv.chestScript.chestObjects.Find(o => o.name == "Food(Clone)");
 			Drag(food, 0, 1);
+			Gui.Inventory();
+			Drag(food, -1, 2); // left of the grid with the item list hidden: back to its cell
+			Assert.Equal(new[] { 6 }, food.GetComponent<SlotObject>().slots);
 			Scene.Object("Back").AddComponent<BackToCamp>().GoToCamp(3);
 			Engine.Run(0.2f, 0.02f);
 			NewItemsScript items = Inv.newItemItemPanel.GetComponent<NewItemsScript>();
@@ -132,6 +139,7 @@ namespace Game.Tests
 			items.BackToChest();
 			Engine.Run(0.5f, 0.02f);
 			Assert.True(food == null);
+			Assert.DoesNotContain(food, Inv.chestScript.chestObjects);
 			Assert.Equal(11, Data.LoadProgress().Food);
 			MainCampSave save = Data.LoadObject<MainCampSave>("WeaponsInChest");
 			Assert.Equal(Inv.objectChestScreen.transform.childCount, save.weaponClass.Count);
