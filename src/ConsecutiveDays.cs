@@ -39,9 +39,9 @@ public class ConsecutiveDays : MonoBehaviour
 
     dayCounter = PlayerPrefs.GetInt("DayCount");
 
-    // A stored count of zero is treated as the first claim, so the button is enabled without a
-    // timestamp.
-    if (dayCounter == 0)
+    // Only a player with no stored count makes the first claim, enabled without a timestamp; a
+    // count wrapped back to zero waits for its timestamp.
+    if (!PlayerPrefs.HasKey("DayCount"))
     {
       firstTry = true;
     }

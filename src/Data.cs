@@ -8,17 +8,19 @@ public class Data {
 	public static void SavePlayerProfile(PlayerProfile profile)
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/PlayerProfile.dat");
-        bf.Serialize(file, profile);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "/PlayerProfile.dat"))
+        {
+            bf.Serialize(file, profile);
+        }
     }
 
     public static void SaveObject(System.Object obj, string fileName)
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/" + fileName + ".dat");
-        bf.Serialize(file, obj);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "/" + fileName + ".dat"))
+        {
+            bf.Serialize(file, obj);
+        }
     }
 
     public static T LoadObject<T>(string fileName)
@@ -27,9 +29,10 @@ public class Data {
         if (File.Exists(Application.persistentDataPath + "/" + fileName + ".dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/" + fileName + ".dat", FileMode.Open);
-            data = (T)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/" + fileName + ".dat", FileMode.Open))
+            {
+                data = (T)bf.Deserialize(file);
+            }
         }
         return (data == null) ? default(T) : data;
     }
@@ -51,9 +54,10 @@ public class Data {
         if (File.Exists(Application.persistentDataPath + "/PlayerProfile.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/PlayerProfile.dat", FileMode.Open);
-            data = (PlayerProfile)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/PlayerProfile.dat", FileMode.Open))
+            {
+                data = (PlayerProfile)bf.Deserialize(file);
+            }
         }
         return data;
     }

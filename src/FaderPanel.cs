@@ -34,6 +34,7 @@ public class FaderPanel : MonoBehaviour {
         if (instance != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         else
         {

@@ -27,7 +27,7 @@ public class MessageCenter : MonoBehaviour {
         rectTrans.position = transform.position;
 
         if (moveUp)
-            rectTrans.DOLocalMoveY(rectTrans.position.y + 5, length, false);
+            rectTrans.DOLocalMoveY(rectTrans.localPosition.y + 5, length, false);
 
         FadeIn(length, freshText);
         StartCoroutine(waitandFade(length, freshText));

@@ -160,7 +160,7 @@ public class NativeGCMListener : MonoBehaviour
 	private void OnNotificationReceived (Dictionary<string, string> notification)
 	{
 		if (_debug == true) {
-			Debug.Log (this.GetType ().ToString () + "::OnNotificationReceived fired. notification.fields -> " + notification.Count);
+			Debug.Log (this.GetType ().ToString () + "::OnNotificationReceived fired. notification.fields -> " + (notification != null ? notification.Count : 0));
 			if (notification != null) {
 				// Iterates a copy of the keys. Null keys and null values are not logged.
 				foreach (var item in new List<string>(notification.Keys)) {

@@ -27,16 +27,19 @@ public class NativeNotificationListener : MonoBehaviour
 	/// Called when notification is clicked to launch the app.
 	void OnNotificationClicked (Dictionary<string,string> notification)
 	{
-		// Both "action" and "actioninfo" must be present, since the indexer throws on a missing
-		// key. Any other action value is ignored.
-		if (notification ["action"] == "opengame") {
-			// Escaped so the id stays a single query value in the store link.
-			Application.OpenURL ("market://details?id=" + Uri.EscapeDataString (notification ["actioninfo"]));
+		// A notification without "action" or "actioninfo" is ignored, as is any other action value.
+		string action, actionInfo;
+		if (!notification.TryGetValue ("action", out action) || !notification.TryGetValue ("actioninfo", out actionInfo)) {
+			return;
 		}
-		else if (notification ["action"] == "openurl") {
+		if (action == "opengame") {
+			// Escaped so the id stays a single query value in the store link.
+			Application.OpenURL ("market://details?id=" + Uri.EscapeDataString (actionInfo));
+		}
+		else if (action == "openurl") {
 			// Only absolute http or https addresses are opened; anything else is dropped.
-			if (IsWebLink (notification ["actioninfo"])) {
-				Application.OpenURL (notification ["actioninfo"]);
+			if (IsWebLink (actionInfo)) {
+				Application.OpenURL (actionInfo);
 			}
 		}
 		

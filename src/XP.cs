@@ -22,8 +22,8 @@ public class XP : MonoBehaviour
         int m_nextLevelToConcernXPValue = expTargets [currentLevel - 1];
 
         // Each target passed grants a level, and XP must exceed the target, not equal it. With
-        // 200 XP at level 1, 200 - 122 = 78 XP carries into level 2.
-        if (currentXP > m_nextLevelToConcernXPValue) 
+        // 200 XP at level 1, 200 - 122 = 78 XP carries into level 2. The last level keeps its XP.
+        if (currentLevel < expTargets.Length && currentXP > m_nextLevelToConcernXPValue) 
 		{
 			currentXP -= m_nextLevelToConcernXPValue;
 			currentLevel++;

@@ -314,7 +314,7 @@ namespace Game.Tests
 			line.AddComponent<RectTransform>();
 			line.AddComponent<Text>();
 			Engine.MarkPrefab(line);
-			MessageCenter feedback = CampScene.Add<MessageCenter>(camp.Go("Feedback"), m => m.messageGO = line);
+			MessageCenter feedback = CampScene.Add<MessageCenter>(camp.Go("Feedback"), m => { m.messageGO = line; m.transform.position = new Vector3(0, 100, 0); });
 			camp.Open();
 
 			Assert.True(XP.Instance.AddExp(500, "Raid")); // 122 + 146 + 183 to level 4, 49 over
@@ -334,6 +334,12 @@ namespace Game.Tests
 			Assert.Equal("Saved", feedback.transform.GetChild(0).GetComponent<Text>().text);
 			Engine.Run(4.2f, 0.1f);
 			Assert.Equal(0, feedback.transform.childCount);
+			feedback.ShowFeedbackMessage("Up", 4, true);
+			Engine.Run(2, 0.1f);
+			Assert.InRange(feedback.transform.GetChild(0).localPosition.y, 0, 5); // rises 5 from where it starts
+
+			XP.Instance.AddExp(100000, "Raid");
+			Assert.Equal(new[] { 25, 25 }, new[] { GlobalGameManager.PData.Level, camp.Stats.Level }); // the last level
 		}
 
 		[Fact]
@@ -419,6 +425,7 @@ namespace Game.Tests
 			Assert.True(daily.claimButt.GetComponent<Button>().interactable);
 			daily.StartVideoAdd();
 			Assert.Equal(0, PlayerPrefs.GetInt("DayCount"));
+			Assert.False(DailyReward(false).claimButt.GetComponent<Button>().interactable); // after the wrap a restart waits too
 			Assert.Equal(new[] { "Rifle 0(Clone)" }, ShopCamp.Launch(false).Chest()); // the weapon is still there after a restart
 		}
 	}
