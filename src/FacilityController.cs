@@ -554,14 +554,15 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
       CurrentRUT--;
     }
 
-    // Moves forward at most one table per call, and only when the level equals that table's level.
-    // A jump of several levels therefore skips tables.
+    // Moves forward through every table whose level the facility has reached, so a saved level
+    // loads with its own table.
     nextIndex = Mathf.Clamp(CurrentRUT + 1, 0, ProductionRB.Length - 1);
 
-    if (Level == ProductionRB[nextIndex].level)
+    while (nextIndex != CurrentRUT && Level >= ProductionRB[nextIndex].level)
     {
       CurrentRUT = nextIndex;
       currentUpgrade = ProductionRB[nextIndex];
+      nextIndex = Mathf.Clamp(CurrentRUT + 1, 0, ProductionRB.Length - 1);
     }
 
     //if is null

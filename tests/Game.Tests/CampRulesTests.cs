@@ -112,6 +112,9 @@ namespace Game.Tests
 			Assert.Equal(1, filter.Level);
 			Assert.True(models[0].activeSelf);
 			Assert.Equal(new[] { "1", "1" }, new[] { filter.RB.Resources[0].Consumption.ToString(), filter.UIContext.PowerProductionLoss }); // back to the first table's burn
+			filter.Level = 4;
+			filter.LevelInit(); // a saved level loads with its own table
+			Assert.Equal("3", filter.UIContext.PowerProductionLoss);
 
 			tower.fc.UpgradeFacility(); // the radio's call shortens to 4 minutes at once
 			Engine.Step(1);
