@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The camp's jobs (C1-C12), each started where the game starts it.</summary>
+	/// <summary>The camp's jobs, each started where the game starts it.</summary>
 	public class CampTests : IDisposable
 	{
 		/// <summary>Puts the camp's clock back; Unity logs an exception thrown in a message and goes on: none may have been thrown.</summary>

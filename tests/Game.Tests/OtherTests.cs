@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The other parts (O1-O10): fades, camera and small effects, ad button, pause, rate prompt, push, loading, timed actions, Data Bind examples, shop slot.</summary>
+	/// <summary>The other parts: fades, camera and small effects, ad button, pause, rate prompt, push, loading, timed actions, Data Bind examples, shop slot.</summary>
 	public class OtherTests
 	{
 		// An object loaded with its scene: built inactive, inspector fields set, then woken.

@@ -10,7 +10,7 @@ namespace Game.Tests
 	public class RaidCombatTests
 	{
 		[Fact]
-		public void I9_BehaviourTreeTasksAnswerFromTheActorAndShootThePlayer()
+		public void BehaviourTreeTasksAnswerFromTheActorAndShootThePlayer()
 		{
 			Start("CityHood");
 			Assert.Same(Player, GlobalVariables.Instance.GetVariable("Player").GetValue());
@@ -32,7 +32,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I9_PlayerShootsAimsCrouchesAndTriggersFire()
+		public void PlayerShootsAimsCrouchesAndTriggersFire()
 		{
 			ToRaid();
 			Actor target = Enemy(0, 10);

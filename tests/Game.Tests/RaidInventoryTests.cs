@@ -8,7 +8,7 @@ namespace Game.Tests
 	public class RaidInventoryTests
 	{
 		[Fact]
-		public void I1_InventoryOpensWithMainChestAndClosesAfterFirstClose()
+		public void InventoryOpensWithMainChestAndClosesAfterFirstClose()
 		{
 			Start("powergen", 0, 0);
 			Assert.False(Root.activeSelf);
@@ -40,7 +40,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I2_DraggedItemIsTintedThenPlacedOnFreeCells()
+		public void DraggedItemIsTintedThenPlacedOnFreeCells()
 		{
 			Start("powergen", 1, 0);
 			Dealer.EnableInventory();
@@ -93,7 +93,7 @@ namespace Game.Tests
 			Assert.False(Used(2) || Used(3));
 		}
 		[Fact]
-		public void I3_ItemMenuOpensOnClickClosesAndDiscardsUnequippedItems()
+		public void ItemMenuOpensOnClickClosesAndDiscardsUnequippedItems()
 		{
 			ToRaid();
 			GameObject herb = Carried("Green Herb"), rifle = Carried("Rifle");
@@ -135,7 +135,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I4_HerbsHealAndAreConsumedEquipSwapsTheWeapon()
+		public void HerbsHealAndAreConsumedEquipSwapsTheWeapon()
 		{
 			ToRaid();
 			Assert.True(Carried("Rifle").GetComponent<SlotObject>().isEquiped);
@@ -169,7 +169,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I5_RaidStartsOnlyWithACarriedWeaponStoringTheChest()
+		public void RaidStartsOnlyWithACarriedWeaponStoringTheChest()
 		{
 			Start("powergen", 4, 0, 0, 0, 1, 0);
 			Dealer.EnableInventory();

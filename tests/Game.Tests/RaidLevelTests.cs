@@ -15,7 +15,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I6_LevelSetupRegistersGeneratedChestsSavesCarriedItemsAndFillsChests()
+		public void LevelSetupRegistersGeneratedChestsSavesCarriedItemsAndFillsChests()
 		{
 			ToRaid();
 			ScavangeSave carried = Data.LoadObject<ScavangeSave>("ScavangeSave");
@@ -69,7 +69,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I7_LootOpensUnlockedChestsSoundsEmptyOnesAndLockPicksLockedOnes()
+		public void LootOpensUnlockedChestsSoundsEmptyOnesAndLockPicksLockedOnes()
 		{
 			Start("FarmHouse");
 			GameObject full = FindChest(false, 1), empty = FindChest(false, 0), locked = FindChest(true, 2);
@@ -139,7 +139,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I8_PinsInOrderWinTheLockABrokenPickEndsTheAttemptAndAFinishedVideoOpensIt()
+		public void PinsInOrderWinTheLockABrokenPickEndsTheAttemptAndAFinishedVideoOpensIt()
 		{
 			Start("FarmHouse");
 			GameObject chest = FindChest(true, 2);

@@ -9,7 +9,7 @@ namespace Game.Tests
 	public class RaidReturnTests
 	{
 		[Fact]
-		public void I10_RecallCountsDownUnequipsSavesAndGoesHome()
+		public void RecallCountsDownUnequipsSavesAndGoesHome()
 		{
 			ToRaid();
 			GameObject rifle = Carried("Rifle");
@@ -25,7 +25,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I10_BackToCampSetsThePenaltyAndDeathDropsTheCarriedItems()
+		public void BackToCampSetsThePenaltyAndDeathDropsTheCarriedItems()
 		{
 			ToRaid();
 			List<GameObject> carried = new List<GameObject>(Inv.inventoryItems);
@@ -44,7 +44,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void I11_RewardScreenTotalsPaysDoublesAfterTheVideoAndAwardsHR()
+		public void RewardScreenTotalsPaysDoublesAfterTheVideoAndAwardsHR()
 		{
 			ToRaid();
 			Actor enemy = Enemy(0, 10);
@@ -117,7 +117,7 @@ namespace Game.Tests
 			Assert.Equal(4, GameObject.FindWithTag("GameManager").GetComponent<ProgressStats>().HumanResources);
 		}
 		[Fact]
-		public void I12_BackAtCampNewItemsAreListedStockedAndThePanelCloses()
+		public void BackAtCampNewItemsAreListedStockedAndThePanelCloses()
 		{
 			ToRaid();
 			Reach(Chests.AllChests.Find(c => c.GetComponent<ChestLockPickScript>()));
