@@ -77,7 +77,7 @@ public class Actor : MonoBehaviour, IDamageable {
 		WeaponOBJ.transform.parent = GetComponent<WeaponSocketHandler>().GetSocket(Weapon.Type).transform;
 		WeaponOBJ.transform.localPosition = Vector3.zero;
 		WeaponOBJ.transform.rotation = GetComponent<WeaponSocketHandler>().GetSocket(Weapon.Type).transform.rotation;
-		Weapon.ShowGUIContext(tag == "Player" ? true : false);
+		Weapon.ShowGUIContext(tag == "Player");
 		if(Weapon is ProjectileWeapon)
 		{
 			(Weapon as ProjectileWeapon).ForwardShooting = tag != "Player";

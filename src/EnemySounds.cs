@@ -13,7 +13,7 @@ public class EnemySounds : MonoBehaviour
 	private void Awake()
 	{
 		// The last instance to wake wins; a second EnemySounds replaces the first.
-		EnemySounds.instance = this;
+		instance = this;
 	}
 
 	// Use this for initialization

@@ -14,14 +14,14 @@ public class FadeAllChildrenIn : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        for (int i = 0; i < this.transform.childCount; i++)
+        for (int i = 0; i < transform.childCount; i++)
         {
-            var group = this.transform.GetChild(i).GetComponent<CanvasGroup>();
+            var group = transform.GetChild(i).GetComponent<CanvasGroup>();
             // Delay grows with child index, e.g. 4 children with multiplier 1 start at 0, 0.25,
             // 0.5, 0.75 seconds.
-            float num = (float)i / (float)this.transform.childCount;
-            Debug.Log(num);
-            num *= this.DelayMultiplier;
+            float delay = (float)i / transform.childCount;
+            Debug.Log(delay);
+            delay *= DelayMultiplier;
             // Children without a CanvasGroup still count toward the spacing, leaving a gap in the
             // sequence.
             if (group == null)
@@ -29,10 +29,7 @@ public class FadeAllChildrenIn : MonoBehaviour
                 continue;
             }
             group.alpha = 0f;
-            DOTween.To(() => group.alpha, delegate(float opacity)
-            {
-                group.alpha = opacity;
-            }, 1f, this.Duration).SetDelay(num).SetEase(this.Easing);
+            DOTween.To(() => group.alpha, opacity => group.alpha = opacity, 1f, Duration).SetDelay(delay).SetEase(Easing);
         }
     }
 }

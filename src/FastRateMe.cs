@@ -14,15 +14,15 @@ public class FastRateMe : MonoBehaviour
 
     private void Start()
     {
-        if (PlayerPrefs.GetInt("np-dont-show", 0) == 1)
+        if (PlayerPrefs.GetInt(kDontShow, 0) == 1)
         {
             return;
         }
-        FastRateMe.count++;
-        if (FastRateMe.count == 4)
+        count++;
+        if (count == 4)
         {
             NPBinding.Utility.RateMyApp.AskForReviewNow();
-            FastRateMe.count = 0;
+            count = 0;
         }
     }
 }

@@ -12,27 +12,27 @@ public class FirstScavange : MonoBehaviour
         // Hides the choice once it was made in an earlier session.
         if (PlayerPrefs.GetInt("FirstScavangeDone", 0) == 1)
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 
     public void Scavenge()
     {
-        if (!FirstScavange.HasSelected)
+        if (!HasSelected)
         {
             // Both choices give the same 75 experience and differ only in the label.
             XP.Instance.AddExp(75, "Adventurer", null, "white");
-            FirstScavange.HasSelected = true;
+            HasSelected = true;
             PlayerPrefs.SetInt("FirstScavangeDone", 1);
         }
     }
 
     public void Settle()
     {
-        if (!FirstScavange.HasSelected)
+        if (!HasSelected)
         {
             XP.Instance.AddExp(75, "Settler", null, "white");
-            FirstScavange.HasSelected = true;
+            HasSelected = true;
             PlayerPrefs.SetInt("FirstScavangeDone", 1);
         }
     }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -10,16 +9,16 @@ public class GodmodeHealth : MonoBehaviour
 
     private void Start()
     {
-        this.actor = base.GetComponent<Actor>();
+        actor = GetComponent<Actor>();
         // Without an Actor the script stays inert.
-        if (this.actor != null)
+        if (actor != null)
         {
-            this.actor.OnHit += new Action(this.Actor_OnHit);
+            actor.OnHit += Actor_OnHit;
         }
     }
 
     private void Actor_OnHit()
     {
-        this.actor.CurrentHealth = this.actor.MaxHealth;
+        actor.CurrentHealth = actor.MaxHealth;
     }
 }

@@ -23,13 +23,13 @@ public class NewItemsScript : MonoBehaviour {
     void OnEnable()
     {
         // Alpha is reset first so the fade always starts from invisible.
-        transform.gameObject.transform.GetComponent<CanvasGroup>().alpha = 0;
+        GetComponent<CanvasGroup>().alpha = 0;
 
         if (panelTween == null)
         {
             // Built once with auto-kill off so it can be restarted here and rewound later when
             // closing.
-            panelTween = transform.gameObject.transform.GetComponent<CanvasGroup>().DOFade(1, .3f).SetEase(Ease.Linear).SetAutoKill(false);
+            panelTween = GetComponent<CanvasGroup>().DOFade(1, .3f).SetEase(Ease.Linear).SetAutoKill(false);
         }
              panelTween.OnComplete(null);
              panelTween.Restart(true);

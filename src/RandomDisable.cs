@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class RandomDisable : MonoBehaviour
@@ -6,6 +5,6 @@ public class RandomDisable : MonoBehaviour
     private void Start()
     {
         // Half the time the object is switched off when the scene starts.
-        base.gameObject.SetActive(UnityEngine.Random.value > 0.5f);
+        gameObject.SetActive(UnityEngine.Random.value > 0.5f);
     }
 }

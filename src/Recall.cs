@@ -17,8 +17,8 @@ public class Recall : MonoBehaviour
 
     private void Start()
     {
-        this.tc = new TimerContext();
-        base.GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>().Context = this.tc;
+        tc = new TimerContext();
+        GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>().Context = tc;
     }
 
     /// <summary>
@@ -26,13 +26,13 @@ public class Recall : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        this.timer += Time.deltaTime;
+        timer += Time.deltaTime;
         // Ratio drives the bound progress display, e.g. 2.5 of 5 seconds gives 0.5.
-        this.tc.Ratio = this.timer / this.RecallTime;
+        tc.Ratio = timer / RecallTime;
         // Once past RecallTime this block runs once, until the object is enabled again.
-        if (this.active && this.timer > this.RecallTime)
+        if (active && timer > RecallTime)
         {
-            this.active = false;
+            active = false;
             InventoryScript.instance.showItemList = true;
             if (MinuteCounter != null)
             {
@@ -72,13 +72,13 @@ public class Recall : MonoBehaviour
 
     private void OnDisable()
     {
-        this.active = false;
+        active = false;
     }
 
     private void OnEnable()
     {
-        this.active = true;
+        active = true;
         // Re-enabling restarts the countdown from zero.
-        this.timer = 0f;
+        timer = 0f;
     }
 }

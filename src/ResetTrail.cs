@@ -1,38 +1,37 @@
-using System;
 using UnityEngine;
 
 public class ResetTrail : MonoBehaviour
 {
-    private TrailRenderer r;
+    private TrailRenderer trail;
 
     private float oldTime;
 
     private void Awake()
     {
-        this.r = base.GetComponent<TrailRenderer>();
-        if (this.r == null)
+        trail = GetComponent<TrailRenderer>();
+        if (trail == null)
         {
             // Removes only this component when there is no trail to manage.
-            global::UnityEngine.Object.Destroy(this);
+            Destroy(this);
             return;
         }
-        this.oldTime = this.r.time;
+        oldTime = trail.time;
     }
 
     private void OnEnable()
     {
-        if (this.r == null)
+        if (trail == null)
         {
             return;
         }
         // A negative time clears the existing trail so it doesn't streak from the old position.
-        this.r.time = -1f;
+        trail.time = -1f;
         // Restores the length a moment later, once the object has moved to its new place.
-        base.Invoke("Reset", 0.01f);
+        Invoke("Reset", 0.01f);
     }
 
     private void Reset()
     {
-        this.r.time = this.oldTime;
+        trail.time = oldTime;
     }
 }

@@ -62,8 +62,8 @@ public class SlotObject : MonoBehaviour, IPointerClickHandler, IDragHandler, IEn
     /// </summary>
     public void Init()
     {
-        outLine = transform.gameObject.transform.FindChild("Outline").gameObject;
-        infoText = transform.gameObject.transform.FindChild("Text").GetComponent<Text>();
+        outLine = transform.FindChild("Outline").gameObject;
+        infoText = transform.FindChild("Text").GetComponent<Text>();
         infoText.gameObject.SetActive(false);
         DropInventory = InventoryScript.instance.inventoryPanel;
         ClickContextWindow = InventoryScript.instance.actionMenu;

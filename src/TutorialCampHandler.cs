@@ -9,10 +9,6 @@ public class TutorialCampHandler : MonoBehaviour {
 	int CurrentPage=0;
 
 
-	public TutorialCampHandler()
-	{		
-	}
-
 	public void Next()
 	{
 		// Before the last page, hide the current page and show the next one. With a single page,

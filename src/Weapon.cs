@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Weapon : MonoBehaviour
 {
-	public Weapon() {}
-
 	public string  name;
 	public int clipSize;
 	public int starCount;
