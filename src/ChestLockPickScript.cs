@@ -63,7 +63,7 @@ public class ChestLockPickScript : MonoBehaviour
             // One lock-pick system at a time: its scripts find their state by tag, and the copy's own
             // state and pins are the ones the values below are handed to.
             if (newSystem != null) { newSystem.SetActive(false); Destroy(newSystem); }
-            newSystem = Instantiate(lockPickSystem) as GameObject;
+            newSystem = Instantiate(lockPickSystem);
             vMan = newSystem.GetComponentInChildren<VariableManager>();
             lMan = newSystem.GetComponentInChildren<LockManagerScript>();
             difficultyMan = newSystem.GetComponentInChildren<DifficultyManagerScript>();

@@ -32,8 +32,7 @@ public class ChoosePackScript : MonoBehaviour {
             if (packNumber == 0)
             {
                 Debug.Log("Baught1");
-                var weaponsList = new System.Collections.Generic.List<GameObject>();
-                weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
+                var weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -49,8 +48,7 @@ public class ChoosePackScript : MonoBehaviour {
             else if (packNumber == 15)
             {
                 Debug.Log("Baught4");
-                var weaponsList = new System.Collections.Generic.List<GameObject>();
-                weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
+                var weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -66,8 +64,7 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if(packNumber == 1)
             {
-                var weaponsList = new System.Collections.Generic.List<GameObject>();
-                weaponsList = WeaponManager.instance.WeaponPackTwo();
+                var weaponsList = WeaponManager.instance.WeaponPackTwo();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -83,8 +80,7 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if (packNumber == 16)
             {
-                var weaponsList = new System.Collections.Generic.List<GameObject>();
-                weaponsList = WeaponManager.instance.WeaponPackTwo();
+                var weaponsList = WeaponManager.instance.WeaponPackTwo();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -101,8 +97,7 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if(packNumber == 2)
             {
-                var weaponsList = new System.Collections.Generic.List<GameObject>();
-                weaponsList = WeaponManager.instance.WeaponPackThree();
+                var weaponsList = WeaponManager.instance.WeaponPackThree();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {

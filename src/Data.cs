@@ -34,13 +34,12 @@ public class Data {
                 data = (T)bf.Deserialize(file);
             }
         }
-        return (data == null) ? default(T) : data;
+        return data;
     }
 
     public static ProgressData LoadProgress()
     {
-        ProgressData data = LoadObject<ProgressData>("ProgressData");
-        return data;
+        return LoadObject<ProgressData>("ProgressData");
     }
 
     public static void SaveProgress(ProgressData pd)

@@ -8,7 +8,7 @@ public class DefaultEquip : MonoBehaviour {
 		actor = GetComponent<Actor>();
 		// Always equips the weapon at indices 0 and 0 from the weapon manager.
 		GameObject weapon = WeaponManager.instance.GetWeaponPrefab(0,0);
-		GameObject inst = Instantiate(weapon) as GameObject;
+		GameObject inst = Instantiate(weapon);
 		actor.EquipWeapon(inst);
 	}
 }

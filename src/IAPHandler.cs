@@ -7,7 +7,7 @@ public class IAPHandler : MonoBehaviour {
 
 	public static IAPHandler instance;
 	PurchasableItem[] items;
-	int PurchasedItem;
+	int purchasedItemIndex;
 	public GameObject buyPanel;
 	Dictionary<string, int> moneypacks = new Dictionary<string, int>();
 	void Awake()
@@ -49,8 +49,7 @@ public class IAPHandler : MonoBehaviour {
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack1").Id == e.PurchasedItem.Id)
 		{
 			Debug.Log("Baught1");
-			List<GameObject> newWeapons = new List<GameObject>();
-			newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
+			List<GameObject> newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -67,8 +66,7 @@ public class IAPHandler : MonoBehaviour {
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack4").Id == e.PurchasedItem.Id)
 		{
 			Debug.Log("Baught4");
-			List<GameObject> newWeapons = new List<GameObject>();
-			newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
+			List<GameObject> newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -85,8 +83,7 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack2").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = new List<GameObject>();
-			newWeapons = WeaponManager.instance.WeaponPackTwo();
+			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackTwo();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -103,8 +100,7 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack5").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = new List<GameObject>();
-			newWeapons = WeaponManager.instance.WeaponPackTwo();
+			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackTwo();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -122,8 +118,7 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack3").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = new List<GameObject>();
-			newWeapons = WeaponManager.instance.WeaponPackThree();
+			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackThree();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -158,7 +153,7 @@ public class IAPHandler : MonoBehaviour {
 	{
 
 		Unibiller.initiatePurchase(items[id], "");
-		PurchasedItem = id;
+		purchasedItemIndex = id;
 	}
 
 	void onFailed(PurchaseFailedEvent e)

@@ -37,12 +37,12 @@ public class ResourceInOut : MonoBehaviour, IResourceInOut {
         // Start must have run and both arrays must be set, or this throws.
         for (int i = 0; i < InPool.Length; i++)
         {
-            bool result = pool.ApplyIn(InPool[i],Input);
+            pool.ApplyIn(InPool[i],Input);
         }
 
         for (int i = 0; i < OutPool.Length; i++)
         {
-            bool result = pool.ApplyOut(OutPool[i], Output);
+            pool.ApplyOut(OutPool[i], Output);
         }
 
     }

@@ -205,8 +205,6 @@ public class RewardScreen : MonoBehaviour
 
     public bool AddHR(int hr)
     {
-        float newHRProgress = player.CurrentHRBar;
-
         // Overwrites the saved progress with the player's bar and always reports success.
         GlobalGameManager.PData.HRProgress = player.CurrentHRBar;
         Data.SaveProgress(GlobalGameManager.PData);

@@ -26,24 +26,23 @@ public class WeaponManager : MonoBehaviour
 
     public GameObject GetWeaponPrefab(int weaponClass, int itemID)
     {
-        GameObject prefab = weapAttributes[weaponClass].weapInCat[itemID].weaponPrefab;
-        return prefab;
+        return weapAttributes[weaponClass].weapInCat[itemID].weaponPrefab;
     }
 
     /// <summary>
     /// Sell price comes from weaponStats if set, otherwise from itemScript, otherwise 0.
     /// </summary>
-    public int DecidePrice(int number, GameObject item)
+    public int DecidePrice(int weaponClass, GameObject item)
     {
         int tempSellPrice = 0;
 
-        if (weapAttributes[number].weapInCat[item.GetComponent<SlotObject>().itemID].weaponStats != null)
+        if (weapAttributes[weaponClass].weapInCat[item.GetComponent<SlotObject>().itemID].weaponStats != null)
         {
-            tempSellPrice = weapAttributes[number].weapInCat[item.GetComponent<SlotObject>().itemID].weaponStats.sellPrice;
+            tempSellPrice = weapAttributes[weaponClass].weapInCat[item.GetComponent<SlotObject>().itemID].weaponStats.sellPrice;
         }
-        else if (weapAttributes[number].weapInCat[item.GetComponent<SlotObject>().itemID].itemScript != null)
+        else if (weapAttributes[weaponClass].weapInCat[item.GetComponent<SlotObject>().itemID].itemScript != null)
         {
-            tempSellPrice = weapAttributes[number].weapInCat[item.GetComponent<SlotObject>().itemID].itemScript.sellPrice;
+            tempSellPrice = weapAttributes[weaponClass].weapInCat[item.GetComponent<SlotObject>().itemID].itemScript.sellPrice;
 
         }
 
@@ -51,8 +50,7 @@ public class WeaponManager : MonoBehaviour
     }
     public GameObject DecideSprite(int weaponClass, int itemID)
     {
-        GameObject sprite = weapAttributes[weaponClass].weapInCat[itemID].spritePrefab;
-        return sprite;
+        return weapAttributes[weaponClass].weapInCat[itemID].spritePrefab;
     }
 
     public List<GameObject> AllThirdSkinWeapons()
@@ -73,10 +71,7 @@ public class WeaponManager : MonoBehaviour
 
     public ProjectileWeapon GetWeaponStats(int cat, int index)
     {
-
-        ProjectileWeapon projWeap = weapAttributes[cat].weapInCat[index].weaponScript;
-
-        return projWeap;
+        return weapAttributes[cat].weapInCat[index].weaponScript;
     }
 
     /// <summary>
@@ -84,22 +79,20 @@ public class WeaponManager : MonoBehaviour
     /// </summary>
     public List<GameObject> WeaponPackTwo()
     {
-        List<GameObject> weapons = new List<GameObject>()
+        return new List<GameObject>()
         {
             weapAttributes[0].weapInCat[2].spritePrefab, weapAttributes[1].weapInCat[8].spritePrefab, weapAttributes[2].weapInCat[2].spritePrefab, weapAttributes[3].weapInCat[5].spritePrefab
         };
-        return weapons;
     }
 
     public List<GameObject> WeaponPackThree()
     {
-        List<GameObject> weapons = new List<GameObject>()
+        return new List<GameObject>()
         {
             weapAttributes[1].weapInCat[3].spritePrefab,weapAttributes[3].weapInCat[3].spritePrefab,
             weapAttributes[2].weapInCat[0].spritePrefab, weapAttributes[0].weapInCat[0].spritePrefab,
             weapAttributes[2].weapInCat[3].spritePrefab
         };
-        return weapons;
     }
 
 }
