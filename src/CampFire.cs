@@ -4,12 +4,12 @@ using UnityEngine;
 public class CampFire : MonoBehaviour
 {
   public GameObject[] ToEnable;
-  private Light l;
+  private Light fireLight;
   private float LightIntensity;
   private void Start()
   {
-    l = GetComponent<Light>();
-    LightIntensity = l.intensity;
+    fireLight = GetComponent<Light>();
+    LightIntensity = fireLight.intensity;
 
     // Subscribes after a short delay, so Sun.Instance has time to be set up first.
     Invoke("SetCB", 0.1f);
@@ -24,7 +24,7 @@ public class CampFire : MonoBehaviour
   void OnDusk()
   {
     // Fades back to the intensity read at Start over 2 s; at dawn it fades to zero.
-    l.DOIntensity(LightIntensity, 2);
+    fireLight.DOIntensity(LightIntensity, 2);
     for (int i = 0; i < ToEnable.Length; i++)
     {
       ToEnable[i].SetActive(true);
@@ -33,7 +33,7 @@ public class CampFire : MonoBehaviour
 
   void OnDawn()
   {
-    l.DOIntensity(0, 2);
+    fireLight.DOIntensity(0, 2);
     for (int i = 0; i < ToEnable.Length; i++)
     {
       ToEnable[i].SetActive(false);

@@ -158,7 +158,7 @@ public class ChestManager : MonoBehaviour {
 
         for (int x = 0; x < AllChests.Count; x++)
         {
-            int chestNum = 0;
+            int itemsPlaced = 0;
 
             for (int i = 0; i < spawnItems.Count; i++)
             {
@@ -173,9 +173,9 @@ public class ChestManager : MonoBehaviour {
                    if (AllChests[x].GetComponent<ChestLockPickScript>() != null)
                     {
 
-                        // chestNum counts items already placed, so the check stops at the fourth
+                        // itemsPlaced counts items already placed, so the check stops at the fourth
                         // winning roll; difInt can reach 3 from items.
-                        if (chestNum > 2)
+                        if (itemsPlaced > 2)
                         {
                             
                             break;
@@ -196,7 +196,7 @@ public class ChestManager : MonoBehaviour {
        
                         AllChests[x].GetComponent<ChestScript>().NewChest();
 
-                        chestNum++;
+                        itemsPlaced++;
 
 
 

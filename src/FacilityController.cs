@@ -481,24 +481,24 @@ public class FacilityController : MonoBehaviour, IUpgradeFX
 
     int finalIndex = 0;
     int conditionLength = UpgradeIndices.Length;
-    int lower = 0;
+    int next = 0;
 
     for (int i = 0; i < conditionLength; i++)
     {
       // Pairs each threshold with the next one, capped at the last. With indices {1,5,10}, level 7
       // falls in [5,10) and picks model 1, and level 10 or more picks model 2.
-      lower = Mathf.Clamp(i + 1, 0, conditionLength - 1);
+      next = Mathf.Clamp(i + 1, 0, conditionLength - 1);
 
-      if (Level >= UpgradeIndices[i] && (Level < UpgradeIndices[lower] || lower == i))
+      if (Level >= UpgradeIndices[i] && (Level < UpgradeIndices[next] || next == i))
       {
         finalIndex = i;
         break;
       }
       else
       {
-        if (Level == UpgradeIndices[lower])
+        if (Level == UpgradeIndices[next])
         {
-          finalIndex = lower;
+          finalIndex = next;
           break;
         }
       }

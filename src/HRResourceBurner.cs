@@ -8,14 +8,12 @@ public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
     public float[] ConsumptionTable;
 
     public string Label = string.Empty;
-    private IResourcePool generator;
+    private IResourcePool pool;
     public GameObject[] Resources;
     public HumanResources HR;
 
     public void Apply()
     {
-        float Out = 0;
-
         // Clamped to a valid index; with a 3-entry table, 5 assigned uses entry 2.
         int assign = HR != null ? Mathf.Clamp(HR.Assigned, 0, ConsumptionTable.Length - 1) : 0;
         if (Resources != null)
@@ -25,10 +23,10 @@ public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
             {
                 // Each pool is looked up on every Apply; objects without an IResourcePool are
                 // skipped.
-                generator = Resources[i].GetComponent<IResourcePool>();
-                if (generator != null && generator.IsActive && !generator.IsEmpty && HR != null)
+                pool = Resources[i].GetComponent<IResourcePool>();
+                if (pool != null && pool.IsActive && !pool.IsEmpty && HR != null)
                 {
-                    Out = generator.Out(ConsumptionTable[assign]);
+                    pool.Out(ConsumptionTable[assign]);
 
                 }
             }

@@ -347,16 +347,16 @@ public class InventoryScript : MonoBehaviour, IDragDrop
             return;
         }
 
-        int width = Mathf.FloorToInt(InventoryWidth * position.y + position.x);
+        int startIndex = Mathf.FloorToInt(InventoryWidth * position.y + position.x);
         int row = 0;
         int times = 1;
 
         for (int i = 0; i < widthHeight.x * widthHeight.y; i++)
         {
-            if (width + i + row < cells.Length)
+            if (startIndex + i + row < cells.Length)
             {
-                cells[width + i + row].isSelected = true;
-                cells[width + i + row].Selected(cellGraphics[width + i + row]);
+                cells[startIndex + i + row].isSelected = true;
+                cells[startIndex + i + row].Selected(cellGraphics[startIndex + i + row]);
 
                 if (i == (widthHeight.x * times) - 1)
                 {
@@ -367,7 +367,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
                 // This is the start column. When it is at least InventoryWidth - widthHeight.x +
                 // 1, the item would hang past the right edge, so only the first cell is tinted.
                 // With a width of 6 and a 2-wide item, that happens from column 5 on.
-                if (width - (position.y * InventoryWidth) >= InventoryWidth - widthHeight.x + 1)
+                if (startIndex - (position.y * InventoryWidth) >= InventoryWidth - widthHeight.x + 1)
                 {
                     break;
                 }
@@ -375,7 +375,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         }
         // Remember where the highlight started so the next DeleteGraphics call clears exactly
         // these cells.
-        prefIndex = width;
+        prefIndex = startIndex;
     }
 
     /// <summary>
@@ -467,18 +467,18 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         actionMenu.GetComponent<DropDownMenu>().canOpenActionMenu = true;
         thisItem.GetComponent<SlotObject>().outLine.SetActive(true);
 
-        int width = (int)(InventoryWidth * position.y + position.x);
-        int height = (int)position.y;
+        int startIndex = (int)(InventoryWidth * position.y + position.x);
+        int startRow = (int)position.y;
         int slotUsed = 0;
         int row = 0;
         int times = 1;
 
         DeleteGraphics(slotUsed, thisItem);
 
-        // The last cell of the footprint is width + (h - 1) * InventoryWidth + w - 1. With a width
+        // The last cell of the footprint is startIndex + (h - 1) * InventoryWidth + w - 1. With a width
         // of 6 and a 2x3 item at index 30, that is 30 + 12 + 2 = 44. Anything above cells.Length
         // would run past the grid.
-        if (((width + ((widthHeight.y - 1) * InventoryWidth)) + widthHeight.x) > cells.Length)
+        if (((startIndex + ((widthHeight.y - 1) * InventoryWidth)) + widthHeight.x) > cells.Length)
         {
             // When an item was already in the grid, or there is no chest, a bad drop snaps it back
             // to its last grid position and re-shows its old cells. When it came from the chest,
@@ -508,7 +508,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
             ResetPos(thisItem, true);
             return;
         }
-        else if (width < 0)
+        else if (startIndex < 0)
         {
             if (thisItem.GetComponent<SlotObject>().isMoved || chestScript == null)
             {
@@ -593,9 +593,9 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         {
             for (int i = 0; i < widthHeight.x * widthHeight.y; i++)
             {
-                if (width + i + row < cells.Length)
+                if (startIndex + i + row < cells.Length)
                 {
-                    if (cells[width + i + row].IsUsed)
+                    if (cells[startIndex + i + row].IsUsed)
                     {
                         if (thisItem.GetComponent<SlotObject>().isMoved || chestScript == null)
                         {
@@ -631,7 +631,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
                         }
                         break;
                     }
-                    else if (width + widthHeight.x > InventoryWidth * (height + 1))
+                    else if (startIndex + widthHeight.x > InventoryWidth * (startRow + 1))
                     {
                         if (thisItem.GetComponent<SlotObject>().isMoved || chestScript == null)
                         {
@@ -707,7 +707,7 @@ public class InventoryScript : MonoBehaviour, IDragDrop
         DeleteGraphics(slotUsed, thisItem);
 
         // Clear the size so a later DeleteGraphics with no drag in progress walks no cells.
-        widthHeight = new Vector3();
+        widthHeight = new Vector2();
     }
 
     public static event System.Action OnDropToChest;
@@ -860,10 +860,6 @@ public class Cell
     public bool IsUsed;
     public Vector2 indexPosition;
     public bool isSelected;
-
-    public Cell()
-    {
-    }
 
     /// <summary>
     /// Colours a cell and its "Image" child. A highlighted cell is red when used and green when

@@ -57,11 +57,11 @@ public class MessageCenter : MonoBehaviour {
         freshText.GetComponent<Text>().DOColor(Color.clear, aLittle);
     }
 
-    IEnumerator waitandDie(float length, GameObject freshMeat)
+    IEnumerator waitandDie(float length, GameObject freshText)
     {
         yield return new WaitForSeconds(length);
-        spawnedMessages.Remove(freshMeat.transform);
-        Destroy(freshMeat);
+        spawnedMessages.Remove(freshText.transform);
+        Destroy(freshText);
         SetOrder();
     }
 

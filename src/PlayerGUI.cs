@@ -60,20 +60,20 @@ public class PlayerGUI : MonoBehaviour, IEventSystemHandler, LootEventHandler {
 		// The same call toggles, so a second call closes an open panel and frees movement.
 		if(!showLootPanel) {
 			InventoryScript.instance.usedChest = usedChest;
-			ChestScript cla=InventoryScript.instance.usedChest.GetComponent<ChestScript>();
+			ChestScript chestScript=InventoryScript.instance.usedChest.GetComponent<ChestScript>();
 			// Only chests still under their try limit open normally.
-			if(cla!=null && cla.timesTried<cla.maxTries){
+			if(chestScript!=null && chestScript.timesTried<chestScript.maxTries){
 
 				if(ChestOpened != null){
 					ChestOpened();
 				}
 			LootPanel.SetActive(true);
 			if(usedChest != null) {
-				cla.FromChestToUI(usedChest);
+				chestScript.FromChestToUI(usedChest);
 				if(usedChest.GetComponent<ChestLockPickScript>()!=null){
 					// An unbeaten lock opens the lock-pick menu first; a beaten one shows the open
 					// mesh at once.
-					if(cla!=null&&!usedChest.GetComponent<ChestLockPickScript>().hasWon){
+					if(chestScript!=null&&!usedChest.GetComponent<ChestLockPickScript>().hasWon){
 						InventoryScript.instance.usedChest.GetComponent<ChestLockPickScript>().Init();
 						InventoryScript.instance.usedChest.GetComponent<ChestLockPickScript>().OpenLockPickMenu();
 						
@@ -93,12 +93,12 @@ public class PlayerGUI : MonoBehaviour, IEventSystemHandler, LootEventHandler {
 			}//end if-not reached max tries.
 			// At exactly the limit, a won lock still gives access to the loot, otherwise the
 			// max-tries panel appears.
-			if(cla!=null&&cla.timesTried==cla.maxTries){
+			if(chestScript!=null&&chestScript.timesTried==chestScript.maxTries){
 				if(!usedChest.GetComponent<ChestLockPickScript>().hasWon){
 					MaxTriedPanel.SetActive(true);
 				}
 				else{
-					cla.FromChestToUI(usedChest);
+					chestScript.FromChestToUI(usedChest);
 					LootPanel.SetActive(true);
 					ChestManager.instance.PlayOpenSound();
 				}
@@ -114,7 +114,7 @@ public class PlayerGUI : MonoBehaviour, IEventSystemHandler, LootEventHandler {
 				InventoryScript.instance.closeButton.SetActive(false);
 				if(usedChest != null) {
 					tutorialChestScript.FromChestToUI(usedChest);
-					if(cla!=null&&!usedChest.GetComponent<ChestLockPickScript>().hasWon){
+					if(chestScript!=null&&!usedChest.GetComponent<ChestLockPickScript>().hasWon){
 						InventoryScript.instance.usedChest.GetComponent<ChestLockPickScript>().Init();
 						InventoryScript.instance.usedChest.GetComponent<ChestLockPickScript>().OpenLockPickMenu();
 						

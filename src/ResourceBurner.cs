@@ -18,21 +18,20 @@ public class ResourceBurner : MonoBehaviour, IResourcePoolModifier
         public float Consumption;
     }
 
-    private IResourcePool generator;
+    private IResourcePool pool;
     public ResourceConsumption[] Resources;
 
     public void Apply()
     {
-        float Out = 0;
         if (Resources != null)
         {
             for (int i = 0; i < Resources.Length; i++)
             {
-                generator = Resources[i].ResourceHolder.GetComponent<IResourcePool>();
-                if (generator != null && generator.IsActive && !generator.IsEmpty)
+                pool = Resources[i].ResourceHolder.GetComponent<IResourcePool>();
+                if (pool != null && pool.IsActive && !pool.IsEmpty)
                 {
                     // Each pool is drawn separately, so one empty pool does not stop the others.
-                    Out = generator.Out(Resources[i].Consumption);
+                    pool.Out(Resources[i].Consumption);
 
                 }
             }

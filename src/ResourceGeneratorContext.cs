@@ -197,10 +197,10 @@ public class ResourceGeneratorContext : Context {
     /// </summary>
     public void AddInput() {
         var flagHasResource = false;
-        var referencedGen = this.Facility.GetComponent<ResourcePool>();
+        var pool = this.Facility.GetComponent<ResourcePool>();
 
         // A full pool takes no unit, so the player's stock stays as it was.
-        if (referencedGen.IsFull) {
+        if (pool.IsFull) {
             return;
         }
 
@@ -259,7 +259,7 @@ public class ResourceGeneratorContext : Context {
     private void Upgrade() {
         this.Facility.UpgradeFacility();
 
-        var flag = false;
+        var reachedMilestone = false;
 
         Debug.Log(GlobalGameManager.PProfile.Cash);
         Debug.Log(GlobalGameManager.PProfile.HardCash);
@@ -275,13 +275,13 @@ public class ResourceGeneratorContext : Context {
             // milestone: at level 5 that gives 100 * 5 = 500 XP instead of the flat 100.
             for (var i = 0; i < this.Facility.UpgradeIndices.Length; i++) {
                 if (this.Facility.Level == this.Facility.UpgradeIndices[i]) {
-                    flag = true;
+                    reachedMilestone = true;
                     WeaponDealer.instance.audioPlayer.PlayOneShot(WeaponDealer.instance.audioPlayer.GetComponent<SoundClips>().sounds[5]);
                     break;
                 }
             }
 
-            if (flag) {
+            if (reachedMilestone) {
                 XP.Instance.AddExp(100 * this.Facility.Level, "Facility milestone", this.Facility.Icon, "green");
             }
             else {

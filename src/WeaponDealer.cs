@@ -142,9 +142,9 @@ public class WeaponDealer : MonoBehaviour
 	{
 		instance = this;
 
-		for (int T = 0; T < WeaponSlots.Count; T++) {
+		for (int i = 0; i < WeaponSlots.Count; i++) {
 
-			WeaponSlots [T].camera.gameObject.SetActive (false);
+			WeaponSlots [i].camera.gameObject.SetActive (false);
 		}
 
 		UpgradeScreen.SetActive (false);
@@ -517,12 +517,12 @@ public class WeaponDealer : MonoBehaviour
 		for (int i = 0; i < WeaponSlots.Count; i++) {
 			// Only slots that have a weapon in this category get a camera; the rest are hidden.
 			if (i < curCatagorie.WeaponsInCategory.Count) {
-				Weapon curWeapon = curCatagorie.WeaponsInCategory [i];
+				Weapon weapon = curCatagorie.WeaponsInCategory [i];
 				WeaponSlots [i].gameObject.SetActive (true);
 				WeaponSlots [i].camera.gameObject.SetActive (true);
-				WeaponSlots [i].SetSlot (curWeapon);
+				WeaponSlots [i].SetSlot (weapon);
 
-				if (curWeapon.Unlocked && i + 1 < curCatagorie.WeaponsInCategory.Count && !curCatagorie.WeaponsInCategory [i + 1].Unlocked) {
+				if (weapon.Unlocked && i + 1 < curCatagorie.WeaponsInCategory.Count && !curCatagorie.WeaponsInCategory [i + 1].Unlocked) {
 					selectedWeaponSlot = i;
 				}
 
@@ -815,8 +815,6 @@ public class WeaponDealer : MonoBehaviour
 				// The scavenge save is deleted after merging, so those items are not added twice.
 				Data.DeleteData ("ScavangeSave");
 			}
-		} else {
-			return;
 		}
 	}
 }

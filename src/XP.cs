@@ -19,13 +19,13 @@ public class XP : MonoBehaviour
 	public int GetCurrentLevel()	
 	{
         // currentLevel is treated as 1-based here; a level of 0 would index -1 and throw.
-        int m_nextLevelToConcernXPValue = expTargets [currentLevel - 1];
+        int levelTarget = expTargets [currentLevel - 1];
 
         // Each target passed grants a level, and XP must exceed the target, not equal it. With
         // 200 XP at level 1, 200 - 122 = 78 XP carries into level 2. The last level keeps its XP.
-        if (currentLevel < expTargets.Length && currentXP > m_nextLevelToConcernXPValue) 
+        if (currentLevel < expTargets.Length && currentXP > levelTarget) 
 		{
-			currentXP -= m_nextLevelToConcernXPValue;
+			currentXP -= levelTarget;
 			currentLevel++;
 
 			return GetCurrentLevel ();
@@ -42,9 +42,9 @@ public class XP : MonoBehaviour
 		if (level == expTargets.Length)
 			return 1; // You are max level
 
-        int m_nextLevelToConcernXPValue = expTargets [level - 1];
+        int levelTarget = expTargets [level - 1];
 
-		float pct = ((float)currentXP) / ((float)m_nextLevelToConcernXPValue);
+		float pct = (float)currentXP / levelTarget;
 
         // Tweens the shared progress bar value over half a second.
         DOTween.To(()=>{ return ProgressStats.pc.Xp; }, (x)=>{ProgressStats.pc.Xp = x;}, pct, 0.5f);
