@@ -3,8 +3,8 @@ using UnityEngine;
 public class RadioTower : ExternalFacility, ITicker
 {
     public int[] TimeTable;
-    private int Minutes;
-    private int NextMinutes;
+    private int cycleSeconds;
+    private int nextCycleSeconds;
     private float timer;
     public GameObject TimerGui;
     public TimerContext UITimerContext;
@@ -31,7 +31,7 @@ public class RadioTower : ExternalFacility, ITicker
 
         // TimeTable holds minutes per level, indexed from level 1; an entry of 5 gives a
         // 300-second cycle.
-        Minutes = NextMinutes = TimeTable[fc.Level - 1] * 60;
+        cycleSeconds = nextCycleSeconds = TimeTable[fc.Level - 1] * 60;
 
         Invoke("UpdateNext", 0.2f);
         TickSchedular.AddUpdatable(this);
@@ -39,7 +39,7 @@ public class RadioTower : ExternalFacility, ITicker
 
     public override void Upgrade()
     {
-        NextMinutes = TimeTable[fc.Level - 1] * 60;
+        nextCycleSeconds = TimeTable[fc.Level - 1] * 60;
         UpdateNext();
     }
 
@@ -53,15 +53,15 @@ public class RadioTower : ExternalFacility, ITicker
 
         // A shorter new interval cuts the running cycle at once; a longer one waits for the cycle
         // to end.
-        if (Minutes > NextMinutes)
+        if (cycleSeconds > nextCycleSeconds)
         {
-            Minutes = NextMinutes;
+            cycleSeconds = nextCycleSeconds;
         }
     }
 
     public override void Downgrade()
     {
-        NextMinutes = TimeTable[fc.Level - 1] * 60;
+        nextCycleSeconds = TimeTable[fc.Level - 1] * 60;
         UpdateNext();
     }
 
@@ -78,15 +78,15 @@ public class RadioTower : ExternalFacility, ITicker
         }
 
         timer += delta;
-        if (timer > Minutes)
+        if (timer > cycleSeconds)
         {
             // Subtracting keeps any overshoot for the next cycle instead of dropping it.
-            timer -= Minutes;
+            timer -= cycleSeconds;
             HR.In(1);
             // A pending interval from an upgrade or downgrade starts here.
-            Minutes = NextMinutes;
+            cycleSeconds = nextCycleSeconds;
         }
-        UITimerContext.Ratio = timer / Minutes;
-        fc.UIContext.Capacity = (Minutes - (int)timer) + "";
+        UITimerContext.Ratio = timer / cycleSeconds;
+        fc.UIContext.Capacity = (cycleSeconds - (int)timer) + "";
     }
 }
