@@ -32,7 +32,8 @@ public class ChoosePackScript : MonoBehaviour {
             if (packNumber == 0)
             {
                 Debug.Log("Baught1");
-                var weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
+                var weaponsList = new System.Collections.Generic.List<GameObject>();
+                weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -48,7 +49,8 @@ public class ChoosePackScript : MonoBehaviour {
             else if (packNumber == 15)
             {
                 Debug.Log("Baught4");
-                var weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
+                var weaponsList = new System.Collections.Generic.List<GameObject>();
+                weaponsList = WeaponManager.instance.AllThirdSkinWeapons();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -64,7 +66,8 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if(packNumber == 1)
             {
-                var weaponsList = WeaponManager.instance.WeaponPackTwo();
+                var weaponsList = new System.Collections.Generic.List<GameObject>();
+                weaponsList = WeaponManager.instance.WeaponPackTwo();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -80,7 +83,8 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if (packNumber == 16)
             {
-                var weaponsList = WeaponManager.instance.WeaponPackTwo();
+                var weaponsList = new System.Collections.Generic.List<GameObject>();
+                weaponsList = WeaponManager.instance.WeaponPackTwo();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {
@@ -97,7 +101,8 @@ public class ChoosePackScript : MonoBehaviour {
             }
             else if(packNumber == 2)
             {
-                var weaponsList = WeaponManager.instance.WeaponPackThree();
+                var weaponsList = new System.Collections.Generic.List<GameObject>();
+                weaponsList = WeaponManager.instance.WeaponPackThree();
 
                 for (int i = 0; i < weaponsList.Count; i++)
                 {

@@ -7,7 +7,7 @@ public class IAPHandler : MonoBehaviour {
 
 	public static IAPHandler instance;
 	PurchasableItem[] items;
-	int purchasedItemIndex;
+	int PurchasedItem;
 	public GameObject buyPanel;
 	Dictionary<string, int> moneypacks = new Dictionary<string, int>();
 	void Awake()
@@ -49,7 +49,8 @@ public class IAPHandler : MonoBehaviour {
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack1").Id == e.PurchasedItem.Id)
 		{
 			Debug.Log("Baught1");
-			List<GameObject> newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
+			List<GameObject> newWeapons = new List<GameObject>();
+			newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -66,7 +67,8 @@ public class IAPHandler : MonoBehaviour {
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack4").Id == e.PurchasedItem.Id)
 		{
 			Debug.Log("Baught4");
-			List<GameObject> newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
+			List<GameObject> newWeapons = new List<GameObject>();
+			newWeapons = WeaponManager.instance.AllThirdSkinWeapons();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -83,7 +85,8 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack2").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackTwo();
+			List<GameObject> newWeapons = new List<GameObject>();
+			newWeapons = WeaponManager.instance.WeaponPackTwo();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -100,7 +103,8 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack5").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackTwo();
+			List<GameObject> newWeapons = new List<GameObject>();
+			newWeapons = WeaponManager.instance.WeaponPackTwo();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -118,7 +122,8 @@ public class IAPHandler : MonoBehaviour {
 		}
 		if(Unibiller.GetPurchasableItemById("com.vg.talspack3").Id == e.PurchasedItem.Id)
 		{
-			List<GameObject> newWeapons = WeaponManager.instance.WeaponPackThree();
+			List<GameObject> newWeapons = new List<GameObject>();
+			newWeapons = WeaponManager.instance.WeaponPackThree();
 			for(int i = 0; i < newWeapons.Count; i++)
 			{
 				GameObject op = Instantiate(newWeapons[i]);
@@ -153,7 +158,7 @@ public class IAPHandler : MonoBehaviour {
 	{
 
 		Unibiller.initiatePurchase(items[id], "");
-		purchasedItemIndex = id;
+		PurchasedItem = id;
 	}
 
 	void onFailed(PurchaseFailedEvent e)
