@@ -8,7 +8,6 @@ public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
     public float[] ConsumptionTable;
 
     public string Label = string.Empty;
-    private IResourcePool pool;
     public GameObject[] Resources;
     public HumanResources HR;
 
@@ -23,7 +22,7 @@ public class HRResourceBurner : MonoBehaviour, IResourcePoolModifier
             {
                 // Each pool is looked up on every Apply; objects without an IResourcePool are
                 // skipped.
-                pool = Resources[i].GetComponent<IResourcePool>();
+                IResourcePool pool = Resources[i].GetComponent<IResourcePool>();
                 if (pool != null && pool.IsActive && !pool.IsEmpty && HR != null)
                 {
                     pool.Out(ConsumptionTable[assign]);

@@ -18,7 +18,6 @@ public class ResourceBurner : MonoBehaviour, IResourcePoolModifier
         public float Consumption;
     }
 
-    private IResourcePool pool;
     public ResourceConsumption[] Resources;
 
     public void Apply()
@@ -27,7 +26,7 @@ public class ResourceBurner : MonoBehaviour, IResourcePoolModifier
         {
             for (int i = 0; i < Resources.Length; i++)
             {
-                pool = Resources[i].ResourceHolder.GetComponent<IResourcePool>();
+                IResourcePool pool = Resources[i].ResourceHolder.GetComponent<IResourcePool>();
                 if (pool != null && pool.IsActive && !pool.IsEmpty)
                 {
                     // Each pool is drawn separately, so one empty pool does not stop the others.
